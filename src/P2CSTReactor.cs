@@ -110,10 +110,10 @@ namespace P2Objects
             }
             finally
             {
-                // Reports a parse problem if any child line failed (global flag) or any nested
+                // Reports a parse problem if any child line failed (this object's flag) or any nested
                 // keyword failed (static flag). This runs even when the catch above already
                 // reported. In that case the same message is written twice.
-                if (P2BaseObject.bParsingError || _isParsError)
+                if (bParsingError || _isParsError)
                 {
                     DebugPrint.OutputDebugString(DebugLevel.P2ObjectParseError, WarningLevel.High,
                         string.Format(P2Globalization.GetString("ParseUO"), "CSTR", UID));
@@ -296,7 +296,7 @@ namespace P2Objects
                 catch (Exception)
                 {
 
-                    P2BaseObject.bParsingError = true;
+                    bParsingError = true;
                 }
             }
         }

@@ -4,11 +4,11 @@ namespace P2Objects
     /// Option keywords parsed from input; each enum name matches its keyword as written in the
     /// input.
     /// </summary>
-    public enum ColumnAlgorithmType {IO, SURE, CHEMDIST, ENHANCEDIO, RATEFRAC, LLEX};
+    public enum ColumnAlgorithmType {IO, SURE, CHEMDIST, ENHANCEDIO, RATEFRAC, LLEX, STDIO};
     public enum KineticsType {POWERLAW, PROCEDURE, SUBROUTINE};
     public enum RXPhase {L, V, L1, L2};
     public enum FlowBasis {M, WT, LV, GV};
-    public enum CondenserType {PART, MIXED, BUBB, TFIX, DTBB };
+    public enum CondenserType {PART, MIXED, BUBB, TFIX, DTBB, NONE, TOTALREFLUX };
     public enum ReboilerType { KETTLE, THERMOSIPHON };
     public enum EfficiencyType {MURPHREE, EQUILIBRIUM, VAPORIZATION};
     public enum LiqVapMixType {COMPLETE, LINEAR, LOG};

@@ -120,7 +120,7 @@ namespace P2Objects
                     foreach (P2RigorousDistillation.TrayPressure tP in PressureData.PRESSURE)
                     {
                         int nTrayNumber = tP.TrayNumber;
-                        Common.DoubleValue v1 = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, tP.PressureValue);
+                        Common.DoubleValue v1 = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, tP.PressureValue);
 
                         // The first value for a tray wins; later duplicates are ignored so that
                         // Add does not throw.
@@ -234,13 +234,13 @@ namespace P2Objects
                 {
                     if (PressureData.PSPEC.PTOP != null)
                     {
-                        column.ColumnTopPressure = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, PressureData.PSPEC.PTOP);
+                        column.ColumnTopPressure = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, PressureData.PSPEC.PTOP);
                         // This fills an empty PTOP unit with the global pressure unit only after
                         // the top pressure has been converted, so that later unit comparisons and
                         // conversions have a unit to work with.
                         if (string.IsNullOrEmpty(PressureData.PSPEC.PTOP.Unit))
                         {
-                            PressureData.PSPEC.PTOP.Unit = Common.UnitConverter.GetP2GlobalUnit(Common.UnitClassEnum.PRESSURE);
+                            PressureData.PSPEC.PTOP.Unit = UnitConverter.GetP2GlobalUnit(Common.UnitClassEnum.PRESSURE);
                         }
 
                         //if pressure drop exist,then calculate column bottom stage pressure
@@ -254,11 +254,11 @@ namespace P2Objects
                                 double dCondenserPressureDrop = PressureData.PSPEC.PTOP.Value - Condenser.PRESSURE.Value;
                                 if (PressureData.PSPEC.PTOP.Unit != Condenser.PRESSURE.Unit)
                                 {
-                                    Common.DoubleValue v1 = Common.UnitConverter.GetP2Value(Common.UnitClassEnum.PRESSURE, Condenser.PRESSURE.Value, Condenser.PRESSURE.Unit, PressureData.PSPEC.PTOP.Unit);
+                                    Common.DoubleValue v1 = UnitConverter.GetP2Value(Common.UnitClassEnum.PRESSURE, Condenser.PRESSURE.Value, Condenser.PRESSURE.Unit, PressureData.PSPEC.PTOP.Unit);
                                     dCondenserPressureDrop = PressureData.PSPEC.PTOP.Value - v1.Value;
                                 }
 
-                                column.CondenserPressureDrop = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP,
+                                column.CondenserPressureDrop = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP,
                                                                                                   dCondenserPressureDrop,
                                                                                                   PressureData.PSPEC.PTOP.Unit);
                             }
@@ -289,7 +289,7 @@ namespace P2Objects
 
                         if (PressureData.PSPEC.PTOP == null)
                         {
-                            Common.DoubleValue hysysValue = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY);
+                            Common.DoubleValue hysysValue = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY);
                             string sConvertNote = "Tray pressure drop(value=" + hysysValue.Value + ",unit=" + hysysValue.Unit + ") column top pressure is empty";
                             column.ConvertNotes.Add(sConvertNote);
                             // Without a top pressure no bottom pressure can be derived, so only a
@@ -313,21 +313,21 @@ namespace P2Objects
                             }
                             else
                             {
-                                sample = Common.UnitConverter.GetP2Value(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY.Value, originalUnit, PressureData.PSPEC.PTOP.Unit);
+                                sample = UnitConverter.GetP2Value(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY.Value, originalUnit, PressureData.PSPEC.PTOP.Unit);
                                 dBottomPressure = PressureData.PSPEC.PTOP.Value + sample.Value * (nProcessColStageNumber - 1);
                             }
                         }
 
                         if (Reboiler == null)
                         {
-                            column.ColumnBottomPressure = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, dBottomPressure, PressureData.PSPEC.PTOP.Unit);
+                            column.ColumnBottomPressure = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, dBottomPressure, PressureData.PSPEC.PTOP.Unit);
                         }
                         else
                         {
                             // This is the same sum as dBottomPressure but always uses the value in
                             // PTOP's unit (sample), so the reboiler case gives the same bottom
                             // pressure.
-                            column.ColumnBottomPressure = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, PressureData.PSPEC.PTOP.Value + sample.Value * (nProcessColStageNumber - 1), PressureData.PSPEC.PTOP.Unit);
+                            column.ColumnBottomPressure = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, PressureData.PSPEC.PTOP.Value + sample.Value * (nProcessColStageNumber - 1), PressureData.PSPEC.PTOP.Unit);
                         }
 
                         if (Condenser != null)
@@ -336,7 +336,7 @@ namespace P2Objects
                             {
                                 // When the condenser drop is still unset, it defaults to the
                                 // per-tray drop.
-                                column.CondenserPressureDrop = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY);
+                                column.CondenserPressureDrop = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY);
                             }
                         }
 
@@ -344,7 +344,7 @@ namespace P2Objects
                         {
                             if (column.ReboilerPressureDrop == null)
                             {
-                                column.ReboilerPressureDrop = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY);
+                                column.ReboilerPressureDrop = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPTRAY);
                             }
                         }
                     }
@@ -357,7 +357,7 @@ namespace P2Objects
 
                         if (PressureData.PSPEC.PTOP == null)
                         {
-                            Common.DoubleValue hysysValue = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPCOL);
+                            Common.DoubleValue hysysValue = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPCOL);
                             string sConvertNote = "Column pressure drop(value=" + hysysValue.Value + ",unit=" + hysysValue.Unit + ") column top pressure is empty";
                             column.ConvertNotes.Add(sConvertNote);
                             return;
@@ -381,12 +381,12 @@ namespace P2Objects
                             }
                             else
                             {
-                                sample = Common.UnitConverter.GetP2Value(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPCOL.Value, originalUnit, PressureData.PSPEC.PTOP.Unit);
+                                sample = UnitConverter.GetP2Value(Common.UnitClassEnum.PRESSUREDROP, PressureData.PSPEC.DPCOL.Value, originalUnit, PressureData.PSPEC.PTOP.Unit);
                                 dBottomPressure = PressureData.PSPEC.PTOP.Value + sample.Value;
                             }
                         }
 
-                        column.ColumnBottomPressure = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE,
+                        column.ColumnBottomPressure = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE,
                                                                                          dBottomPressure,
                                                                                          PressureData.PSPEC.PTOP.Unit);
 
@@ -403,7 +403,7 @@ namespace P2Objects
                         {
                             if (column.CondenserPressureDrop == null)
                             {
-                                column.CondenserPressureDrop = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, dPressureDrop, sample.Unit);
+                                column.CondenserPressureDrop = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, dPressureDrop, sample.Unit);
                             }
                         }
 
@@ -411,7 +411,7 @@ namespace P2Objects
                         {
                             if (column.ReboilerPressureDrop == null)
                             {
-                                column.ReboilerPressureDrop = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, dPressureDrop, sample.Unit);
+                                column.ReboilerPressureDrop = UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSUREDROP, dPressureDrop, sample.Unit);
                             }
                         }
                     }
@@ -465,7 +465,7 @@ namespace P2Objects
                 {
                     if (Condenser != null)
                     {
-                        column.TempProfileEstimate.Add(1, Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.CTEMP));
+                        column.TempProfileEstimate.Add(1, UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.CTEMP));
                     }
                 }
 
@@ -475,11 +475,11 @@ namespace P2Objects
                     {
                         // With a condenser, stage 1 is the condenser, so the top tray estimate
                         // goes to stage 2.
-                        column.TempProfileEstimate.Add(2, Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.TTEMP));
+                        column.TempProfileEstimate.Add(2, UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.TTEMP));
                     }
                     else
                     {
-                        column.TempProfileEstimate.Add(1, Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.TTEMP));
+                        column.TempProfileEstimate.Add(1, UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.TTEMP));
                     }
                 }
 
@@ -490,11 +490,11 @@ namespace P2Objects
                         // With a reboiler, the last stage is the reboiler, so the bottom tray
                         // estimate goes one stage above it. The reboiler's own estimate takes the
                         // last stage.
-                        column.TempProfileEstimate.Add(PARAMETER.StageNumber - 1, Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.BTEMP));
+                        column.TempProfileEstimate.Add(PARAMETER.StageNumber - 1, UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.BTEMP));
                     }
                     else
                     {
-                        column.TempProfileEstimate.Add(PARAMETER.StageNumber, Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.BTEMP));
+                        column.TempProfileEstimate.Add(PARAMETER.StageNumber, UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.BTEMP));
                     }
                 }
 
@@ -502,7 +502,7 @@ namespace P2Objects
                 {
                     if (Reboiler != null)
                     {
-                        column.TempProfileEstimate.Add(PARAMETER.StageNumber, Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.RTEMP));
+                        column.TempProfileEstimate.Add(PARAMETER.StageNumber, UnitConverter.GetHysysValue(Common.UnitClassEnum.TEMPERATURE, ESTIMATE.RTEMP));
                     }
                 }
 
@@ -578,7 +578,7 @@ namespace P2Objects
 
                     string sQualifier = Common.ParseUtilty.GetParentheses(ESTIMATE.REFLUX.Qualifier);
 
-                    column.EstReflux = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.MASSFLOWRATE, new Common.TypeUnitValue(sQualifier, "M", dValue));
+                    column.EstReflux = UnitConverter.GetHysysValue(Common.UnitClassEnum.MASSFLOWRATE, new Common.TypeUnitValue(sQualifier, "M", dValue));
                 }
             }
             catch (Exception)
@@ -832,7 +832,7 @@ namespace P2Objects
 
                                     foreach (double dValue in uoCurve.PRESSURE.Values)
                                     {
-                                        presColl.Add(Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, dValue, stdUnit));
+                                        presColl.Add(UnitConverter.GetHysysValue(Common.UnitClassEnum.PRESSURE, dValue, stdUnit));
                                     }
 
                                     column.HCurvePressureColl.Add(collKey, presColl);
@@ -876,19 +876,19 @@ namespace P2Objects
                     }
 
                     if (tRate.TRAYSPACING != null)
-                        tray.TraySpacing = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.TRAYSPACING.Value, tRate.TRAYSPACING.Unit);
+                        tray.TraySpacing = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.TRAYSPACING.Value, tRate.TRAYSPACING.Unit);
 
-                    if (tRate.TrayDiameter != null) tray.SectionDiameter = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.TrayDiameter.Value, tRate.TrayDiameter.Unit);
+                    if (tRate.TrayDiameter != null) tray.SectionDiameter = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.TrayDiameter.Value, tRate.TrayDiameter.Unit);
 
                     if (tRate.PASSES > 0) tray.NumberOfFlowPaths = tRate.PASSES;
 
-                    if (tRate.DECKTHICKNESS != null) tray.TrayThickness = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DECKTHICKNESS.Value, tRate.DECKTHICKNESS.Unit);
+                    if (tRate.DECKTHICKNESS != null) tray.TrayThickness = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DECKTHICKNESS.Value, tRate.DECKTHICKNESS.Unit);
 
-                    if (tRate.VALVETHICKNESS != null) tray.ValveThickness = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.VALVETHICKNESS.Value, tRate.VALVETHICKNESS.Unit);
+                    if (tRate.VALVETHICKNESS != null) tray.ValveThickness = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.VALVETHICKNESS.Value, tRate.VALVETHICKNESS.Unit);
 
-                    if (tRate.HOLEAREA != null) tray.HoleArea = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.FRACTION, tRate.HOLEAREA);
+                    if (tRate.HOLEAREA != null) tray.HoleArea = UnitConverter.GetHysysValue(Common.UnitClassEnum.FRACTION, tRate.HOLEAREA);
 
-                    if (tRate.DCC != null) tray.DowncomerClearaness = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCC);
+                    if (tRate.DCC != null) tray.DowncomerClearaness = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCC);
 
                     if (tRate.InternalDiameter != null)
                     {
@@ -896,13 +896,13 @@ namespace P2Objects
                         // dropped.
                         if (tRate.TYPE == Common.TrayType.SIEVE)
                         {
-                            tray.SieveHoleDiameter = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.InternalDiameter.Value, tRate.InternalDiameter.Unit);
+                            tray.SieveHoleDiameter = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.InternalDiameter.Value, tRate.InternalDiameter.Unit);
                         }
                     }
 
                     if (tRate.WEIR != null)
                     {
-                        tray.WeirHeight = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.WEIR);
+                        tray.WeirHeight = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.WEIR);
                     }
 
                     // The fixed indexes follow the flow path count: side at 1, center at 2,
@@ -915,30 +915,30 @@ namespace P2Objects
 
                         if (tRate.PASSES == 1)
                         {
-                            tray.SideDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
+                            tray.SideDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
                         }
                         else if (tRate.PASSES == 2)
                         {
-                            tray.SideDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
-                            tray.CenterDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[2]);
+                            tray.SideDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
+                            tray.CenterDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[2]);
                         }
                         else if (tRate.PASSES == 3)
                         {
-                            tray.SideDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
-                            tray.OffCenterDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[3]);
+                            tray.SideDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
+                            tray.OffCenterDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[3]);
                         }
                         else if (tRate.PASSES == 4)
                         {
-                            tray.SideDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
-                            tray.CenterDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[2]);
-                            tray.OffCenterDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[3]);
+                            tray.SideDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
+                            tray.CenterDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[2]);
+                            tray.OffCenterDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[3]);
 
                         }
                         else if (tRate.PASSES == 5)
                         {
-                            tray.SideDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
-                            tray.OffCenterDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[3]);
-                            tray.OffSideDCTopWidth = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[4]);
+                            tray.SideDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[1]);
+                            tray.OffCenterDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[3]);
+                            tray.OffSideDCTopWidth = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.DCW[4]);
                         }
                     }
 
@@ -976,7 +976,7 @@ namespace P2Objects
                         tray.TrayType = HYSYSObjects.TrayTypeEnum.SIEVE;
                     }
 
-                    if (tSize.TRAYSPACING != null) tray.TraySpacing = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tSize.TRAYSPACING.Value, tSize.TRAYSPACING.Unit);
+                    if (tSize.TRAYSPACING != null) tray.TraySpacing = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tSize.TRAYSPACING.Value, tSize.TRAYSPACING.Unit);
 
                     if (tSize.PASSES > 0) tray.NumberOfFlowPaths = tSize.PASSES;
 
@@ -1055,7 +1055,7 @@ namespace P2Objects
                     }
                     if (objPack.SIZE != null)
                     {
-                        pack.RandomPackSize = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, objPack.SIZE);
+                        pack.RandomPackSize = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, objPack.SIZE);
                     }
 
                     if (objPack.DIAMETER != null)
@@ -1063,7 +1063,7 @@ namespace P2Objects
                         // A given diameter switches the section to rating; otherwise the
                         // calculation mode is left at its default.
                         pack.CalculationMode = HYSYSObjects.HydraulicsCalulationModeEnum.RATING;
-                        pack.SectionDiameter = Common.UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, objPack.DIAMETER);
+                        pack.SectionDiameter = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, objPack.DIAMETER);
                     }
 
                     column.colPacks.Add(pack);

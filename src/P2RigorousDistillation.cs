@@ -32,7 +32,7 @@ namespace P2Objects
             FreewaterRatioEstimate = new List<TrayFreewaterRatio>();
             PORDER = new List<string>();
 
-            this.VisualNode = obj;
+            this.VisualNode = obj as VisualBaseNode;
 
             // SetData catches its own errors, so an exception that reaches this catch comes from
             // registering in g_Map or from setting the dependent defaults. In either case the

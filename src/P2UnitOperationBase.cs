@@ -45,6 +45,10 @@ namespace P2Objects
             }
         }
         public List<string> AddedPropertyList { get; set; }
+        public List<DEFINE> GlobalDefine { get; set; }
+        public List<DEFINE> LocalDefine { get; set; }
+        public List<Specification> GlobalSpec { get; set; }
+        public List<Specification> LocalSpec { get; set; }
         /// <summary>
         /// Same lookup rules as PropertyItem.GetProperty: a prefix match on the upper-cased name
         /// for long names, an exact match for names of three characters or fewer.
