@@ -170,7 +170,7 @@ namespace P2Objects
             private void SetValue(string strProperty)
             {
                 // Values are split on commas and trimmed, so "DUTY 1, 2" adds "1" and "2" to DUTY.
-                List<string> lstP = ParseUtilty.CutByComma(ParseUtilty.GetStringValue(strProperty));
+                string[] lstP = ParseUtilty.CutByComma(ParseUtilty.GetStringValue(strProperty));
                 foreach (var varV in lstP)
                 {
                     if (strProperty.StartsWith(CUnitOperation.DUTY))
@@ -252,7 +252,7 @@ namespace P2Objects
 
             private void SetValue(string strProperty)
             {
-                List<string> lstP = ParseUtilty.CutByComma(ParseUtilty.GetStringValue(strProperty));
+                string[] lstP = ParseUtilty.CutByComma(ParseUtilty.GetStringValue(strProperty));
                 foreach (var varV in lstP)
                 {
                     try

@@ -412,7 +412,7 @@ namespace P2Objects
                 //Check whether need to handle multiple feed 
                 if(IsDTFEEDSet || (!Operation.ISADIABATIC && Operation.TEMPERATURE == null))
                 {
-                    HYSYSObjects.HYSYSMixer mixer = HyEquilibriumReactor.HandleMultipleFeedToMixer();
+                    HYSYSObjects.HYSYSMixer mixer = HYSYSObjectHelper.HandleMultipleFeedToMixer(HyEquilibriumReactor);
                     if(mixer != null)
                     {
                         ObjCollection.Add(mixer);
@@ -532,7 +532,7 @@ namespace P2Objects
                     // named M.
                     if(!string.IsNullOrEmpty(HyEquilibriumReactor.M))
                     {
-                        HYSYSObjects.HYSYSMixer mixer = HyEquilibriumReactor.HandleMultipleProductToMixer(HyEquilibriumReactor.M);
+                        HYSYSObjects.HYSYSMixer mixer = HYSYSObjectHelper.HandleMultipleProductToMixer(HyEquilibriumReactor, HyEquilibriumReactor.M);
                         if (mixer != null)
                         {
                             ObjCollection.Add(mixer);
@@ -544,7 +544,7 @@ namespace P2Objects
                     // reactor's generated outlets into the user's stream.
                     if((IsOnlyVProduct || IsOnlyLProduct || IsOnlyWProduct) && !string.IsNullOrEmpty(SingleProduct))
                     {
-                        HYSYSObjects.HYSYSMixer mixer = HyEquilibriumReactor.HandleMultipleProductToMixer(SingleProduct);
+                        HYSYSObjects.HYSYSMixer mixer = HYSYSObjectHelper.HandleMultipleProductToMixer(HyEquilibriumReactor, SingleProduct);
                         if(mixer != null)
                         {
                             ObjCollection.Add(mixer);
@@ -594,7 +594,7 @@ namespace P2Objects
                         {
                             streamname = HyEquilibriumReactor.M;
                         }
-                        HYSYSObjects.HYSYSMixer mixer = separator.HandleMultipleProductToMixer(streamname);
+                        HYSYSObjects.HYSYSMixer mixer = HYSYSObjectHelper.HandleMultipleProductToMixer(separator, streamname);
                         if (mixer != null)
                         {
                             if (!string.IsNullOrEmpty(HyEquilibriumReactor.FluidPackage))

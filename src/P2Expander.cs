@@ -92,7 +92,7 @@ namespace P2Objects
                     FEED = new List<string>();
                     tmp = ParseUtilty.RemoveHead(item.Name, ' ');
                     AddedPropertyList.Add(CUnitOperation.FEED);
-                    List<string> splits = ParseUtilty.CutByComma(tmp);
+                    string[] splits = ParseUtilty.CutByComma(tmp);
                     foreach (var split in splits)
                     {
                         string[] strs = ParseUtilty.CutBySpace(split.ToString());

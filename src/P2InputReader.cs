@@ -11,18 +11,19 @@ namespace P2Objects
     /// </summary>
     public static class P2InputReader
     {
-        public static List<VisualBaseNode> ReadFile(string fileName)
+        public static VisualBaseNode ReadFile(string fileName)
         {
             return Read(File.ReadAllLines(fileName));
         }
 
         /// <summary>
-        /// Returns the statements at the top level (the sections), with their subtrees linked
-        /// through Parent and Children.
+        /// Returns the whole input as one node whose children are the statements at column 1 (the
+        /// sections), with every subtree linked through Parent and Children.
         /// </summary>
-        public static List<VisualBaseNode> Read(IEnumerable<string> lines)
+        public static VisualBaseNode Read(IEnumerable<string> lines)
         {
-            List<VisualBaseNode> roots = new List<VisualBaseNode>();
+            VisualBaseNode input = new VisualBaseNode();
+            input.Name = "INPUT";
             // The open statements, each with its indentation, from the outermost inwards.
             List<KeyValuePair<int, VisualBaseNode>> open = new List<KeyValuePair<int, VisualBaseNode>>();
             string statement = null;
@@ -67,19 +68,12 @@ namespace P2Objects
                 {
                     open.RemoveAt(open.Count - 1);
                 }
-                if (open.Count == 0)
-                {
-                    roots.Add(node);
-                }
-                else
-                {
-                    VisualBaseNode parent = open[open.Count - 1].Value;
-                    node.Parent = parent;
-                    parent.Children.Add(node);
-                }
+                VisualBaseNode parent = open.Count == 0 ? input : open[open.Count - 1].Value;
+                node.Parent = parent;
+                parent.Children.Add(node);
                 open.Add(new KeyValuePair<int, VisualBaseNode>(indent, node));
             }
-            return roots;
+            return input;
         }
     }
 }

@@ -879,7 +879,7 @@ namespace P2Objects
             {
                 string source = ParseUtilty.GetStringValue(strProperty).Trim();
 
-                List<string> strs = ParseUtilty.CutBySpaceOrComma(source);
+                string[] strs = ParseUtilty.CutBySpaceOrComma(source);
 
                 foreach (string s in strs)
                 {

@@ -19,7 +19,7 @@ namespace P2Objects
             private int _STOP = 5;
             private int _CAVE;
             private double _CUTOFF = 1.0E-8;
-            private Common.CVAROption _CVAR;
+            private CVAROption _CVAR;
             #endregion
 
             #region Default Constructor
@@ -40,7 +40,7 @@ namespace P2Objects
             }
             #endregion
             #region Algorithm
-            public Common.ColumnAlgorithmType ALGORITHM { get; set; }
+            public ColumnAlgorithmType ALGORITHM { get; set; }
             #endregion
 
             #region MaxInteration
@@ -86,7 +86,7 @@ namespace P2Objects
             #endregion
 
             #region CVAR
-            public Common.CVAROption CVAR { get { return _CVAR; } set { _CVAR = value; } }
+            public CVAROption CVAR { get { return _CVAR; } set { _CVAR = value; } }
             #endregion
 
             #region Segment
@@ -866,11 +866,11 @@ namespace P2Objects
 
                     //Default tray type is valve if no tray type is specified
                     tray.TrayType = HYSYSObjects.TrayTypeEnum.VALVE;
-                    if (tRate.TYPE == Common.TrayType.CAP)
+                    if (tRate.TYPE == TrayType.CAP)
                     {
                         tray.TrayType = HYSYSObjects.TrayTypeEnum.BUBBLECAP;
                     }
-                    else if (tRate.TYPE == Common.TrayType.SIEVE)
+                    else if (tRate.TYPE == TrayType.SIEVE)
                     {
                         tray.TrayType = HYSYSObjects.TrayTypeEnum.SIEVE;
                     }
@@ -894,7 +894,7 @@ namespace P2Objects
                     {
                         // A hole diameter is mapped only for sieve trays; for other types it is
                         // dropped.
-                        if (tRate.TYPE == Common.TrayType.SIEVE)
+                        if (tRate.TYPE == TrayType.SIEVE)
                         {
                             tray.SieveHoleDiameter = UnitConverter.GetHysysValue(Common.UnitClassEnum.LENGTH, tRate.InternalDiameter.Value, tRate.InternalDiameter.Unit);
                         }
@@ -967,11 +967,11 @@ namespace P2Objects
 
                     //Default tray type is valve if no tray type is specified
                     tray.TrayType = HYSYSObjects.TrayTypeEnum.VALVE;
-                    if (tSize.TYPE == Common.TrayType.CAP)
+                    if (tSize.TYPE == TrayType.CAP)
                     {
                         tray.TrayType = HYSYSObjects.TrayTypeEnum.BUBBLECAP;
                     }
-                    else if (tSize.TYPE == Common.TrayType.SIEVE)
+                    else if (tSize.TYPE == TrayType.SIEVE)
                     {
                         tray.TrayType = HYSYSObjects.TrayTypeEnum.SIEVE;
                     }

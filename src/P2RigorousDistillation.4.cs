@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Common;
-using P2Utility;
-using DataMapResult;
 
 namespace P2Objects
 {

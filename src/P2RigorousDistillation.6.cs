@@ -677,7 +677,7 @@ namespace P2Objects
                         string unit = string.Empty;
                         if (!string.IsNullOrEmpty(parentheses))
                         {
-                            List<string> strSplit = ParseUtilty.CutBySpaceOrComma(parentheses.Trim());
+                            string[] strSplit = ParseUtilty.CutBySpaceOrComma(parentheses.Trim());
                             foreach (string s in strSplit)
                             {
                                 if (s.ToUpper().Trim() != "TRAY")

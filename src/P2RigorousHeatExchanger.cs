@@ -1329,7 +1329,7 @@ namespace P2Objects
                 // Feeds are split by comma, then by whitespace. "A B,C" yields three feeds in that
                 // order, each converted as a stream name.
                 String value = ParseUtilty.GetStringValue(strProperty).Trim();
-                List<String> values = ParseUtilty.CutByComma(value);
+                string[] values = ParseUtilty.CutByComma(value);
                 foreach (String str in values)
                 {
                     // An entry that splits into no tokens adds nothing.
@@ -1779,7 +1779,7 @@ namespace P2Objects
             void ParseFeed(String strProperty)
             {
                 String value = ParseUtilty.GetStringValue(strProperty).Trim();
-                List<String> values = ParseUtilty.CutByComma(value);
+                string[] values = ParseUtilty.CutByComma(value);
                 foreach (String str in values)
                 {
                     string[] temp = ParseUtilty.CutBySpace(str.ToString());

@@ -790,7 +790,7 @@ namespace P2Objects
                 // The feed list is comma separated, and each item may also hold several
                 // space-separated names. Every name is recorded for notes and converted before it
                 // is stored.
-                List<string> feedList = ParseUtilty.CutByComma(ParseUtilty.GetStringValue(strProperty).Trim());
+                string[] feedList = ParseUtilty.CutByComma(ParseUtilty.GetStringValue(strProperty).Trim());
                 foreach (var feed in feedList)
                 {
                     var strObjs = ParseUtilty.CutBySpace(feed.ToString());

@@ -8,7 +8,7 @@ namespace P2Convert.Tests
         [Fact]
         public void CommentsContinuationsAndIndentationMakeTheTree()
         {
-            var sections = P2InputReader.Read(new[]
+            var input = P2InputReader.Read(new[]
             {
                 "$ whole-line comment",
                 "UNIT OPERATIONS",
@@ -22,9 +22,9 @@ namespace P2Convert.Tests
                 "IGNORED AFTER END",
             });
 
-            var unitOps = Assert.Single(sections);
+            var unitOps = (VisualBaseNode)Assert.Single(input.Children);
             Assert.Equal("UNIT OPERATIONS", unitOps.Name);
-            Assert.Null(unitOps.Parent);
+            Assert.Same(input, unitOps.Parent);
             Assert.Equal(2, unitOps.Children.Count);
 
             var column = (VisualBaseNode)unitOps.Children[0];

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Common
+{
+    /// <summary>
+    /// The conversion's message log.
+    /// </summary>
+    public static class DebugPrint
+    {
+        /// <summary>
+        /// Every message written, in order.
+        /// </summary>
+        public static List<string> Messages { get; } = new List<string>();
+
+        /// <summary>
+        /// Keeps the message in <see cref="Messages"/> and writes it to standard error. The two
+        /// levels only describe the message; every message is kept.
+        /// </summary>
+        public static void OutputDebugString(DebugLevel level, WarningLevel warning, string message)
+        {
+            Messages.Add(message);
+            Console.Error.WriteLine(message);
+        }
+    }
+
+    /// <summary>
+    /// The English texts of the messages and notes, read once from Data/Strings.txt next to the
+    /// program ("Key=Text" lines; blank lines and lines starting with '#' are skipped).
+    /// </summary>
+    public static class P2Globalization
+    {
+        private static Dictionary<string, string> _Texts;
+
+        /// <summary>
+        /// The text for the key, or the key itself when the file has no such key.
+        /// </summary>
+        public static string GetString(string key)
+        {
+            if (_Texts == null)
+            {
+                _Texts = Load();
+            }
+            string text;
+            return _Texts.TryGetValue(key, out text) ? text : key;
+        }
+
+        private static Dictionary<string, string> Load()
+        {
+            Dictionary<string, string> texts = new Dictionary<string, string>();
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Strings.txt");
+            foreach (string line in File.ReadAllLines(path))
+            {
+                int equal = line.IndexOf('=');
+                if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#") || equal < 0)
+                {
+                    continue;
+                }
+                texts[line.Substring(0, equal).Trim()] = line.Substring(equal + 1).Trim();
+            }
+            return texts;
+        }
+    }
+}
