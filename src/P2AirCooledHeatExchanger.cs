@@ -919,9 +919,8 @@ namespace P2Objects
                 //INTEGER
                 else if (strChildObj.StartsWith(CUnitOperation.INTEGER))
                 {
-                    // Two head tokens are removed, the keyword and its subscript, which leaves
-                    // only the value list.
-                    strSource = ParseUtilty.RemoveHead(ParseUtilty.RemoveHead(strChildObj, ' '), ' ').Trim();
+                    // The keyword with its subscript is removed, which leaves only the value list.
+                    strSource = ParseUtilty.RemoveHead(strChildObj, ' ').Trim();
                     int currentIntPara = -1;
                     // A numeric subscript, as in INTEGER(5), starts a comma-separated positional
                     // list at that table index. A non-numeric subscript names a single setting,
@@ -950,7 +949,7 @@ namespace P2Objects
                 //PARAMETER
                 else if (strChildObj.StartsWith(CUnitOperation.PARAMETER))
                 {
-                    strSource = ParseUtilty.RemoveHead(ParseUtilty.RemoveHead(strChildObj, ' '), ' ').Trim();
+                    strSource = ParseUtilty.RemoveHead(strChildObj, ' ').Trim();
                     int currentIntPara = -1;
                     // The same subscript rule applies to real parameters: a numeric subscript
                     // means a positional list, and a name means one value.
@@ -1600,195 +1599,195 @@ namespace P2Objects
             {
                 #region Map
                 case "AREATOTAL":
-                    SetRealParameterValue(REALPARA.TotalArea, value);
+                    REALPARA.TotalArea = SetRealParameterValue(REALPARA.TotalArea, value);
                     break;
                 case "AREAMIN":
-                    SetRealParameterValue(REALPARA.MinArea, value);
+                    REALPARA.MinArea = SetRealParameterValue(REALPARA.MinArea, value);
                     break;
                 case "AREAMAX":
-                    SetRealParameterValue(REALPARA.MaxArea, value);
+                    REALPARA.MaxArea = SetRealParameterValue(REALPARA.MaxArea, value);
                     break;
                 case "UESTIMATE":
-                    SetRealParameterValue(REALPARA.UEstimate, value);
+                    REALPARA.UEstimate = SetRealParameterValue(REALPARA.UEstimate, value);
                     break;
                 case "USCALE":
                     REALPARA.UScale = value;
                     break;
                 case "TUBELENGTH":
-                    SetRealParameterValue(REALPARA.TubeLengeh, value);
+                    REALPARA.TubeLengeh = SetRealParameterValue(REALPARA.TubeLengeh, value);
                     break;
                 case "TUBELENMIN":
-                    SetRealParameterValue(REALPARA.MinTubeLength, value);
+                    REALPARA.MinTubeLength = SetRealParameterValue(REALPARA.MinTubeLength, value);
                     break;
                 case "TUBELENMAX":
-                    SetRealParameterValue(REALPARA.MaxTubeLength, value);
+                    REALPARA.MaxTubeLength = SetRealParameterValue(REALPARA.MaxTubeLength, value);
                     break;
                 case "TUBELENINC":
-                    SetRealParameterValue(REALPARA.TubeIncLength, value);
+                    REALPARA.TubeIncLength = SetRealParameterValue(REALPARA.TubeIncLength, value);
                     break;
                 case "TUBEID":
-                    SetRealParameterValue(REALPARA.TubeID, value);
+                    REALPARA.TubeID = SetRealParameterValue(REALPARA.TubeID, value);
                     break;
                 case "TUBEOD":
-                    SetRealParameterValue(REALPARA.TubeOD, value);
+                    REALPARA.TubeOD = SetRealParameterValue(REALPARA.TubeOD, value);
                     break;
                 case "TUBETHICK":
-                    SetRealParameterValue(REALPARA.TubeThick, value);
+                    REALPARA.TubeThick = SetRealParameterValue(REALPARA.TubeThick, value);
                     break;
                 case "TUBENPS":
-                    SetRealParameterValue(REALPARA.TubeNPS, value);
+                    REALPARA.TubeNPS = SetRealParameterValue(REALPARA.TubeNPS, value);
                     break;
                 case "TRANSPITCH":
-                    SetRealParameterValue(REALPARA.TransPitch, value);
+                    REALPARA.TransPitch = SetRealParameterValue(REALPARA.TransPitch, value);
                     break;
                 case "LONGPITCH":
-                    SetRealParameterValue(REALPARA.LongPitch, value);
+                    REALPARA.LongPitch = SetRealParameterValue(REALPARA.LongPitch, value);
                     break;
                 case "TUBETCOND":
-                    SetRealParameterValue(REALPARA.TubeTCond, value);
+                    REALPARA.TubeTCond = SetRealParameterValue(REALPARA.TubeTCond, value);
                     break;
                 case "TUBEFOUL":
-                    SetRealParameterValue(REALPARA.TubeFoul, value);
+                    REALPARA.TubeFoul = SetRealParameterValue(REALPARA.TubeFoul, value);
                     break;
                 case "TUBELAYER":
-                    SetRealParameterValue(REALPARA.TubeLayer, value);
+                    REALPARA.TubeLayer = SetRealParameterValue(REALPARA.TubeLayer, value);
                     break;
                 case "TUBEFILMCOEF":
-                    SetRealParameterValue(REALPARA.TubeFilmCoef, value);
+                    REALPARA.TubeFilmCoef = SetRealParameterValue(REALPARA.TubeFilmCoef, value);
                     break;
                 case "TUBEFILMSCALE":
-                    SetRealParameterValue(REALPARA.TubeFilmScale, value);
+                    REALPARA.TubeFilmScale = SetRealParameterValue(REALPARA.TubeFilmScale, value);
                     break;
                 case "DPBUNDLE":
-                    SetRealParameterValue(REALPARA.DPBundle, value);
+                    REALPARA.DPBundle = SetRealParameterValue(REALPARA.DPBundle, value);
                     break;
                 case "NFINS":
                     // The cast truncates toward zero. Example: 12.9 becomes 12.
                     REALPARA.FinNumber = (int)value;
                     break;
                 case "DPUNIT":
-                    SetRealParameterValue(REALPARA.DPUnit, value);
+                    REALPARA.DPUnit = SetRealParameterValue(REALPARA.DPUnit, value);
                     break;
                 case "DPUNITMIN":
-                    SetRealParameterValue(REALPARA.MinDPUnit, value);
+                    REALPARA.MinDPUnit = SetRealParameterValue(REALPARA.MinDPUnit, value);
                     break;
                 case "DPUNITMAX":
-                    SetRealParameterValue(REALPARA.MaxDPUnit, value);
+                    REALPARA.MaxDPUnit = SetRealParameterValue(REALPARA.MaxDPUnit, value);
                     break;
                 case "TUBEVELOMIN":
-                    SetRealParameterValue(REALPARA.MinTubeVelocity, value);
+                    REALPARA.MinTubeVelocity = SetRealParameterValue(REALPARA.MinTubeVelocity, value);
                     break;
                 case "TUBEVELOMAX":
-                    SetRealParameterValue(REALPARA.MaxTubeVelocity, value);
+                    REALPARA.MaxTubeVelocity = SetRealParameterValue(REALPARA.MaxTubeVelocity, value);
                     break;
                 case "DPTUBESCALE":
                     REALPARA.TubeDPScale = value;
                     break;
                 case "FINTHICK":
-                    SetRealParameterValue(REALPARA.FinThick, value);
+                    REALPARA.FinThick = SetRealParameterValue(REALPARA.FinThick, value);
                     break;
                 case "FINHEIGHT":
-                    SetRealParameterValue(REALPARA.FinHeight, value);
+                    REALPARA.FinHeight = SetRealParameterValue(REALPARA.FinHeight, value);
                     break;
                 case "UFINAREA":
-                    SetRealParameterValue(REALPARA.FinArea, value);
+                    REALPARA.FinArea = SetRealParameterValue(REALPARA.FinArea, value);
                     break;
                 case "FINEFF":
                     REALPARA.FinEff = value;
                     break;
                 case "FINTCOND":
-                    SetRealParameterValue(REALPARA.FinTCond, value);
+                    REALPARA.FinTCond = SetRealParameterValue(REALPARA.FinTCond, value);
                     break;
                 case "FINBONDRESIST":
-                    SetRealParameterValue(REALPARA.FinBondResist, value);
+                    REALPARA.FinBondResist = SetRealParameterValue(REALPARA.FinBondResist, value);
                     break;
                 case "BUNDLEWIDTH":
-                    SetRealParameterValue(REALPARA.BundleWidth, value);
+                    REALPARA.BundleWidth = SetRealParameterValue(REALPARA.BundleWidth, value);
                     break;
                 case "BUNDLEWIDTHMIN":
-                    SetRealParameterValue(REALPARA.MinBundleWidth, value);
+                    REALPARA.MinBundleWidth = SetRealParameterValue(REALPARA.MinBundleWidth, value);
                     break;
                 case "BUNDLEWIDTHMAX":
-                    SetRealParameterValue(REALPARA.MaxBundleWidth, value);
+                    REALPARA.MaxBundleWidth = SetRealParameterValue(REALPARA.MaxBundleWidth, value);
                     break;
                 case "BUNDLELENGTH":
-                    SetRealParameterValue(REALPARA.BundleLength, value);
+                    REALPARA.BundleLength = SetRealParameterValue(REALPARA.BundleLength, value);
                     break;
                 case "AFOULRESIST":
-                    SetRealParameterValue(REALPARA.AirFouling, value);
+                    REALPARA.AirFouling = SetRealParameterValue(REALPARA.AirFouling, value);
                     break;
                 case "AFILMLAYER":
-                    SetRealParameterValue(REALPARA.AirLayerThick, value);
+                    REALPARA.AirLayerThick = SetRealParameterValue(REALPARA.AirLayerThick, value);
                     break;
                 case "AFILMCOEF":
-                    SetRealParameterValue(REALPARA.AirFilmCoef, value);
+                    REALPARA.AirFilmCoef = SetRealParameterValue(REALPARA.AirFilmCoef, value);
                     break;
                 case "AFILMSCALE":
                     REALPARA.AirFilmScale = value;
                     break;
                 case "ADPBUN":
-                    SetRealParameterValue(REALPARA.AirDPBundle, value);
+                    REALPARA.AirDPBundle = SetRealParameterValue(REALPARA.AirDPBundle, value);
                     break;
                 case "ADPBUNMIN":
-                    SetRealParameterValue(REALPARA.MinAirDPBundle, value);
+                    REALPARA.MinAirDPBundle = SetRealParameterValue(REALPARA.MinAirDPBundle, value);
                     break;
                 case "ADPBUNMAX":
-                    SetRealParameterValue(REALPARA.MaxAirDPBundle, value);
+                    REALPARA.MaxAirDPBundle = SetRealParameterValue(REALPARA.MaxAirDPBundle, value);
                     break;
                 case "ADPBUNSCALE":
                     REALPARA.AirDPBunScale = value;
                     break;
                 case "AVELOMIN":
-                    SetRealParameterValue(REALPARA.MinAirVelo, value);
+                    REALPARA.MinAirVelo = SetRealParameterValue(REALPARA.MinAirVelo, value);
                     break;
                 case "AVELOMAX":
-                    SetRealParameterValue(REALPARA.MaxAirVelo, value);
+                    REALPARA.MaxAirVelo = SetRealParameterValue(REALPARA.MaxAirVelo, value);
                     break;
                 case "FANDIAM":
-                    SetRealParameterValue(REALPARA.FanDiameter, value);
+                    REALPARA.FanDiameter = SetRealParameterValue(REALPARA.FanDiameter, value);
                     break;
                 case "FANEFF":
                     REALPARA.FanEff = value;
                     break;
                 case "FANPOWER":
-                    SetRealParameterValue(REALPARA.FanPower, value);
+                    REALPARA.FanPower = SetRealParameterValue(REALPARA.FanPower, value);
                     break;
                 case "NOZINID":
-                    SetRealParameterValue(REALPARA.NozInID, value);
+                    REALPARA.NozInID = SetRealParameterValue(REALPARA.NozInID, value);
                     break;
                 case "NOZOUTID":
-                    SetRealParameterValue(REALPARA.NozOutID, value);
+                    REALPARA.NozOutID = SetRealParameterValue(REALPARA.NozOutID, value);
                     break;
                 case "TTEMPSPEC":
-                    SetRealParameterValue(REALPARA.TTempSpec, value);
+                    REALPARA.TTempSpec = SetRealParameterValue(REALPARA.TTempSpec, value);
                     break;
                 case "ATEMSPEC":
-                    SetRealParameterValue(REALPARA.ATempSpec, value);
+                    REALPARA.ATempSpec = SetRealParameterValue(REALPARA.ATempSpec, value);
                     break;
                 case "DUTYSPEC":
-                    SetRealParameterValue(REALPARA.DutySpec, value);
+                    REALPARA.DutySpec = SetRealParameterValue(REALPARA.DutySpec, value);
                     break;
                 case "HOCISPEC":
-                    SetRealParameterValue(REALPARA.HOCISpec, value);
+                    REALPARA.HOCISpec = SetRealParameterValue(REALPARA.HOCISpec, value);
                     break;
                 case "COCISPEC":
-                    SetRealParameterValue(REALPARA.COCISpec, value);
+                    REALPARA.COCISpec = SetRealParameterValue(REALPARA.COCISpec, value);
                     break;
                 case "HIHOSPEC":
-                    SetRealParameterValue(REALPARA.HIHOSpec, value);
+                    REALPARA.HIHOSpec = SetRealParameterValue(REALPARA.HIHOSpec, value);
                     break;
                 case "HICOSPEC":
-                    SetRealParameterValue(REALPARA.HICOSpec, value);
+                    REALPARA.HICOSpec = SetRealParameterValue(REALPARA.HICOSpec, value);
                     break;
                 case "TLFRACSPEC":
-                    SetRealParameterValue(REALPARA.TLFracSpec, value);
+                    REALPARA.TLFracSpec = SetRealParameterValue(REALPARA.TLFracSpec, value);
                     break;
                 #endregion
                 default:
                     break;
             }
         }
-        private void SetRealParameterValue(DoubleValue dVal, double value)
+        private DoubleValue SetRealParameterValue(DoubleValue dVal, double value)
         {
             if (dVal == null)
             {
@@ -1798,6 +1797,7 @@ namespace P2Objects
             {
                 dVal.Value = value;
             }
+            return dVal;
         }
     }
 }

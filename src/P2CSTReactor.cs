@@ -342,6 +342,7 @@ namespace P2Objects
                 ConvertOperation();
                 ConvertRXCALC();
                 ConvertOtherKeyWords();
+                _HysysCSTReactor.SetCreateStreams(_ObjectCollection);
 
                 // Defines are handed over only after all other conversion steps, so
                 // SeparateDefines sees the finished reactor.
@@ -1058,6 +1059,7 @@ namespace P2Objects
                     CUnitOperation.PHASE,
                     CUnitOperation.DLTAPRESSURE,
                     CUnitOperation.PRESSURE,
+                    CUnitOperation.ISOTHERMAL,
                     CUnitOperation.THERMAL,
                     CUnitOperation.TEMPERATURE,
                     CUnitOperation.ADIABATIC,

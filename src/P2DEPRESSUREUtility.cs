@@ -788,15 +788,6 @@ namespace P2Objects
                                 continue;
                             }
 
-                            // HTC is a prefix of HTCFAC, HTCVAP and HTCLIQ, so it is tested after
-                            // HTCFAC. As ordered here, though, HTCVAP and HTCLIQ lines are also
-                            // caught by this branch and stored in HTC.
-                            if (ss[i].StartsWith(CUnitOperation.HTC))
-                            {
-                                this.HTC = ParseUtilty.GetDoubleValue(ss[i]);
-                                continue;
-                            }
-
                             if (ss[i].StartsWith(CUnitOperation.HTCVAP))
                             {
                                 this.HTCVAP = ParseUtilty.GetDoubleValue(ss[i]);
@@ -806,6 +797,14 @@ namespace P2Objects
                             if (ss[i].StartsWith(CUnitOperation.HTCLIQ))
                             {
                                 this.HTCLIQ = ParseUtilty.GetDoubleValue(ss[i]);
+                                continue;
+                            }
+
+                            // HTC is a prefix of HTCFAC, HTCVAP and HTCLIQ, so it is tested after
+                            // them.
+                            if (ss[i].StartsWith(CUnitOperation.HTC))
+                            {
+                                this.HTC = ParseUtilty.GetDoubleValue(ss[i]);
                                 continue;
                             }
                         }
@@ -1106,10 +1105,11 @@ namespace P2Objects
                         derpesssure.HeatFlux.FireDataC.Add(21000.0);
                     }
 
-                    // This runs after the RP52 branch and replaces the whole FireDataC list with
-                    // HEAT.DATA. The 21000.0 added just above is therefore discarded, and
-                    // FireDataC becomes null when no DATA was read.
-                    derpesssure.HeatFlux.FireDataC = this.HEAT.DATA;
+                    // DATA, when read, replaces the whole FireDataC list.
+                    if (this.HEAT.DATA != null)
+                    {
+                        derpesssure.HeatFlux.FireDataC = this.HEAT.DATA;
+                    }
                     if (this.HEAT.IWAREA != null)
                     {
                         DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.AREA, this.HEAT.IWAREA);

@@ -70,7 +70,6 @@ namespace P2Objects
                 else if (childName.StartsWith(CUnitOperation.INTEGER))
                 {
                     propertyValue = ParseUtilty.RemoveHead(childName, ' ');
-                    propertyValue = ParseUtilty.RemoveHead(propertyValue, ' ').Trim();
                     if (string.Compare(propertyValue, "1", true) == 0)
                     {
                         this.USEDPCORRELATION = true;
@@ -79,7 +78,6 @@ namespace P2Objects
                 else if (childName.StartsWith(CUnitOperation.PARAMETER))
                 {
                     propertyValue = ParseUtilty.RemoveHead(childName, ' ');
-                    propertyValue = ParseUtilty.RemoveHead(propertyValue, ' ').Trim();
                     var iPropertyValue = Convert.ToInt32(ParseUtilty.GetParentheses(childName).Trim());
 
                     this.REALPARA = new Parameter(propertyValue, iPropertyValue);
@@ -276,7 +274,8 @@ namespace P2Objects
                 // The valve is inserted into the stream before its attached values are set. It is
                 // added to the list before it creates its streams, so those streams come after it
                 // in the output.
-                HYSYSObjectHelper.InsertObjectInStream(furnace, furnace.TUBESIDEOUTLETSTREAMS[0], true, valve);
+                HYSYSObjectHelper.InsertObjectInStream(furnace, furnace.TUBESIDEOUTLETSTREAMS[0], false, valve);
+                furnace.TUBESIDEOUTLETSTREAMS[0] = valve.InletStreams[0];
                 if (REALPARA.DP.Value != 0)
                 {
                     valve.ATTACHED_PRESSUREDROP = UconConvert.GetHysysValue(UnitClassEnum.DeltaP, REALPARA.DP);

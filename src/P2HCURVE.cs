@@ -87,7 +87,7 @@ namespace P2Objects
             {
                 string childStr = child.Name.ToUpper();
                 // Child lines that begin with a NUL character are skipped.
-                if (childStr.StartsWith(((char)0).ToString())) continue;
+                if (childStr.StartsWith(((char)0).ToString(), StringComparison.Ordinal)) continue;
                 string head = ParseUtilty.GetHead(childStr, ' ');
                 string value = ParseUtilty.RemoveHead(childStr, ' ');
                 // PROP and METH lines hold no curve, so they are skipped before the curve type is

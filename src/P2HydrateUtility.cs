@@ -192,7 +192,7 @@ namespace P2Objects
                         {
                             // Values with no counterpart are converted to target units before
                             // being written, so the notes show target units.
-                            DoubleValue dpvalue = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE, evaluate.DP);
+                            DoubleValue dpvalue = UnitConverter.GetHysysValue(UnitClassEnum.PRESSUREDROP, evaluate.DP);
                             log = string.Format("DP={0} {1} {2}",
                                     dpvalue.Value, dpvalue.Unit, P2Globalization.GetString("WasNotConverted"));
                             hydrate.ConvertNotes.Add(log);

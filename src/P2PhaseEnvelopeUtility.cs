@@ -302,7 +302,7 @@ namespace P2Objects
                         {
                             // The value is converted and written only as note text; it is never
                             // set on the envelope.
-                            DoubleValue dbVal = UnitConverter.GetHysysValue(UnitClassEnum.Temperature, ev.DP);
+                            DoubleValue dbVal = UnitConverter.GetHysysValue(UnitClassEnum.PressureDrop, ev.DP);
                             string strDPMessage = string.Format("DP={0} {1} {2}", dbVal.Value, dbVal.Unit,
                                                                 P2Globalization.GetString("WasNotConverted"));
                             hPhaseEnvelop.ConvertNotes.Add(strDPMessage);
@@ -310,7 +310,7 @@ namespace P2Objects
 
                         if (null != ev.IPRESSURE)
                         {
-                            DoubleValue dbVal = UnitConverter.GetHysysValue(UnitClassEnum.Temperature, ev.IPRESSURE);
+                            DoubleValue dbVal = UnitConverter.GetHysysValue(UnitClassEnum.Pressure, ev.IPRESSURE);
                             string strIPMessage = string.Format("IPRESSURE={0} {1} {2}",
                                                                 dbVal.Value,
                                                                 dbVal.Unit,
@@ -340,7 +340,7 @@ namespace P2Objects
 
                         if (null != ev.PSTART)
                         {
-                            DoubleValue dbVal = UnitConverter.GetHysysValue(UnitClassEnum.Temperature, ev.PSTART);
+                            DoubleValue dbVal = UnitConverter.GetHysysValue(UnitClassEnum.Pressure, ev.PSTART);
                             string strPSTARTMessage = string.Format("PSTART={0} {1} {2}",
                                                                 dbVal.Value,
                                                                 dbVal.Unit,

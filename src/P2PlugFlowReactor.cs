@@ -265,6 +265,7 @@ namespace P2Objects
                     _HysysPlugFlowReactor.ConvertNotes.Add(sTemp);
                 }
                 #endregion
+                _HysysPlugFlowReactor.SetCreateStreams(_ObjectCollection);
                 if (GlobalDefine.Count > 0)
                 {
                     _HysysPlugFlowReactor.GlobalDefine = GlobalDefine;
@@ -517,7 +518,7 @@ namespace P2Objects
             if (OPERATION.PIN != null)
             {
                 HYSYSValve valve = CreateHYSYSValve();
-                valve.ATTACHED_PRESSUREDROP = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE_PDROP, OPERATION.PIN);
+                valve.ATTACHED_PRESSURE = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE_PDROP, OPERATION.PIN);
             }
             else if (OPERATION.DPIN != null && OPERATION.DPIN.Value != 0)
             {
@@ -538,7 +539,7 @@ namespace P2Objects
                     // The heater takes the first inlet stream, so any valve must already be in
                     // place before it is inserted.
                     CreateHYSYSHeater();
-                    _HysysPlugFlowReactor.OutletStreamTemperature = OPERATION.TEMPERATURE;
+                    _HysysPlugFlowReactor.OutletStreamTemperature = UnitConverter.GetHysysValue(UnitClassEnum.Temperature, OPERATION.TEMPERATURE);
                 }
                 else
                 {
@@ -690,7 +691,8 @@ namespace P2Objects
             HYSYSValve valve = new HYSYSValve();
             // The reactor's inlets become the valve's inlets, and a new stream then joins the
             // valve outlet to the reactor.
-            valve.InletStreams = _HysysPlugFlowReactor.InletStreams;
+            valve.UID = NameHelper.CreateName(false);
+            valve.InletStreams.AddRange(_HysysPlugFlowReactor.InletStreams);
             string name = NameHelper.CreateName();
             valve.OutletStreams.Add(name);
             _HysysPlugFlowReactor.InletStreams.Clear();
@@ -699,6 +701,8 @@ namespace P2Objects
             {
                 valve.FluidPackage = METHOD;
             }
+            _ObjectCollection.Add(valve);
+            valve.SetCreateStreams(_ObjectCollection);
             return valve;
         }
         private void CreateHYSYSHeater()
@@ -876,7 +880,7 @@ namespace P2Objects
                 string sHead = ParseUtilty.RemoveHead(obj.Name.ToUpper(), ' ').Trim();
                 List<PropertyPair> FormatStrList = ParseUtilty.GetPropertySplit(new List<string>() 
                 {CUnitOperation.LENGTH,CUnitOperation.DIAMETER,CUnitOperation.TUBES,CUnitOperation.PHASE,CUnitOperation.DPIN,CUnitOperation.PIN,
-                    CUnitOperation.DLTAPRESSURE,CUnitOperation.PRESSURE,CUnitOperation.THERMAL,CUnitOperation.TEMPERATURE,
+                    CUnitOperation.DLTAPRESSURE,CUnitOperation.PRESSURE,CUnitOperation.ISOTHERMAL,CUnitOperation.THERMAL,CUnitOperation.TEMPERATURE,
                     CUnitOperation.ADIABATIC,CUnitOperation.DUTY,CUnitOperation.COCURRENT,CUnitOperation.COUNTERCURRENT,CUnitOperation.POINTS}, sHead.ToUpper());
 
                 List<string> str = new List<string>();

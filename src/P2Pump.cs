@@ -180,7 +180,7 @@ namespace P2Objects
                     // A zero DP (the default) is skipped here so it is not written as an explicit
                     // pressure drop.
                     if (OPERATION.DP.Value != 0)
-                        pump.ATTACHED_PRESSUREDROP = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE, this.OPERATION.DP);
+                        pump.ATTACHED_PRESSUREDROP = UnitConverter.GetHysysValue(UnitClassEnum.PressureDrop, this.OPERATION.DP);
                 }
                 // An outlet pressure takes priority; DP is only the fallback when no PRESSURE was
                 // given.
@@ -192,7 +192,7 @@ namespace P2Objects
                 {
                     // With no PRESSURE, DP is written even when it is 0, so the pump always gets a
                     // pressure specification from one of the two branches.
-                    pump.ATTACHED_PRESSUREDROP = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE, this.OPERATION.DP);
+                    pump.ATTACHED_PRESSUREDROP = UnitConverter.GetHysysValue(UnitClassEnum.PressureDrop, this.OPERATION.DP);
                 }
 
                 if (this.OPERATION.EFF != null)

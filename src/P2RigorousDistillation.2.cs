@@ -582,19 +582,19 @@ namespace P2Objects
                 }
                 else if (Condenser.TYPE == CondenserType.MIXED)
                 {
-                    column.CondenserType = HYSYSCondenserTypeEnum.TotalCondenser;
+                    column.CondenserType = HYSYSCondenserTypeEnum.PartialCondenserOnly;
                 }
                 else if (Condenser.TYPE == CondenserType.BUBB)
                 {
-                    column.CondenserType = HYSYSCondenserTypeEnum.PartialCondenserOnly;
+                    column.CondenserType = HYSYSCondenserTypeEnum.TotalCondenser;
                 }
                 else if (Condenser.TYPE == CondenserType.DTBB)
                 {
-                    column.CondenserType = HYSYSCondenserTypeEnum.PartialCondenserOnly;
+                    column.CondenserType = HYSYSCondenserTypeEnum.TotalCondenser;
                 }
                 else if (Condenser.TYPE == CondenserType.TFIX)
                 {
-                    column.CondenserType = HYSYSCondenserTypeEnum.PartialCondenserOnly;
+                    column.CondenserType = HYSYSCondenserTypeEnum.TotalCondenser;
                 }
 
                 if (Condenser.PRESSURE != null)

@@ -519,7 +519,7 @@ namespace P2Objects
                         dRatio = double.Parse(Common.ParseUtilty.GetStringValue(ESTIMATE.RATIO.Value));
                     }
 
-                    string sQualifier = Common.ParseUtilty.GetParentheses(ESTIMATE.RATIO.Qualifier);
+                    string sQualifier = ESTIMATE.RATIO.Qualifier;
 
                     column.EstRRatio = new Common.TypeUnitValue();
                     column.EstRRatio.Value = dRatio;//default Value
@@ -576,7 +576,7 @@ namespace P2Objects
                     // sets the mapping error flag.
                     double dValue = double.Parse(Common.ParseUtilty.GetStringValue(ESTIMATE.REFLUX.Value));
 
-                    string sQualifier = Common.ParseUtilty.GetParentheses(ESTIMATE.REFLUX.Qualifier);
+                    string sQualifier = ESTIMATE.REFLUX.Qualifier;
 
                     column.EstReflux = UnitConverter.GetHysysValue(Common.UnitClassEnum.MASSFLOWRATE, new Common.TypeUnitValue(sQualifier, "M", dValue));
                 }

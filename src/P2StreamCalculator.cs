@@ -192,9 +192,8 @@ namespace P2Objects
             }
 
             /// <summary>
-            /// SetValue tests branches with StartsWith in a fixed order. A keyword that is a prefix
-            /// of a later keyword captures that text first, so reordering these branches can change
-            /// which property gets the value.
+            /// SetValue tests branches with StartsWith in a fixed order; DT, a prefix of DTAD and
+            /// DTBB, leaves those two to their own branches.
             /// </summary>
             private void SetValue(string source)
             {
@@ -215,7 +214,7 @@ namespace P2Objects
                 {
                     TEMPERATURE = ParseUtilty.GetDoubleValue(source);
                 }
-                else if (source.StartsWith(CUnitOperation.DT))
+                else if (source.StartsWith(CUnitOperation.DT) && !source.StartsWith(CUnitOperation.DTAD) && !source.StartsWith(CUnitOperation.DTBB))
                 {
                     DT = ParseUtilty.GetDoubleValue(source);
                 }

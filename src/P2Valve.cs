@@ -165,7 +165,7 @@ namespace P2Objects
                     }
                     if (null != OPERATION.PRESSURE)
                     {
-                        hv.ATTACHED_PRESSURE = UnitConverter.GetHysysValue(UnitClassEnum.Temperature,OPERATION.PRESSURE);
+                        hv.ATTACHED_PRESSURE = UnitConverter.GetHysysValue(UnitClassEnum.Pressure, OPERATION.PRESSURE);
                     }
                 }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
 
@@ -75,11 +76,12 @@ namespace Common
         #region Cutting
 
         /// <summary>
-        /// Splits at every comma. Pieces are not trimmed and empty pieces are kept; null gives null.
+        /// Splits at every comma. Pieces are trimmed (callers test them with StartsWith) and empty
+        /// pieces are kept; null gives null.
         /// </summary>
         public static string[] CutByComma(this string text)
         {
-            return text?.Split(',');
+            return text?.Split(',').Select(piece => piece.Trim()).ToArray();
         }
 
         /// <summary>

@@ -18,6 +18,14 @@ namespace Common
             Unit = unit;
             Value = value;
         }
+
+        /// <summary>
+        /// The number followed by its unit, if any, as the notes write it ("20 KPA", "0.1").
+        /// </summary>
+        public override string ToString()
+        {
+            return (Value + " " + Unit).Trim();
+        }
     }
 
     /// <summary>
