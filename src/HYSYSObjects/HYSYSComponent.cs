@@ -29,20 +29,12 @@ namespace HYSYSObjects
         public Dictionary<int, ReNameLibComponent> DuplicateNamedLibComp { get; set; }
 
         /// <summary>
-        /// A petroleum component: name, index, molecular weight, standard liquid density and
-        /// normal boiling point, plus the fixed properties given for its index.
+        /// The fixed properties of a petroleum or non-library component.
         /// </summary>
-        public class HYSYSPetrol
+        public class FixedProperties
         {
             public string Name { get; set; }
-
-            /// <summary>
-            /// Index of the component in the source component list.
-            /// </summary>
-            public int nIndex { get; set; }
-
             public double MW { get; set; }
-            public DoubleValue StdLiqDensity { get; set; }
             public DoubleValue NBP { get; set; }
             public double ACENTRIC { get; set; }
             public TypeUnitValue VC { get; set; }
@@ -56,47 +48,38 @@ namespace HYSYSObjects
             public TypeUnitValue HCOMBUST { get; set; }
 
             /// <summary>
-            /// Keywords of the fixed properties that were set from the input ("MW", "TC"...).
+            /// Keywords of the properties that were set from the input ("MW", "TC"...).
             /// </summary>
             public List<string> AddedProperties { get; set; }
 
-            public HYSYSPetrol()
+            public FixedProperties()
             {
                 AddedProperties = new List<string>();
             }
         }
 
         /// <summary>
+        /// A petroleum component: its index and standard liquid density besides the fixed
+        /// properties given for its index.
+        /// </summary>
+        public class HYSYSPetrol : FixedProperties
+        {
+            /// <summary>
+            /// Index of the component in the source component list.
+            /// </summary>
+            public int nIndex { get; set; }
+
+            public DoubleValue StdLiqDensity { get; set; }
+        }
+
+        /// <summary>
         /// A non-library component defined only by its fixed properties.
         /// </summary>
-        public class NoLibrary
+        public class NoLibrary : FixedProperties
         {
-            public string Name { get; set; }
-            public double MW { get; set; }
             public DoubleValue SPGR { get; set; }
             public DoubleValue API { get; set; }
             public DoubleValue STDDENSITY { get; set; }
-            public DoubleValue NBP { get; set; }
-            public double ACENTRIC { get; set; }
-            public TypeUnitValue VC { get; set; }
-            public DoubleValue TC { get; set; }
-            public DoubleValue PC { get; set; }
-            public double RACKETT { get; set; }
-            public DoubleValue DIPOLE { get; set; }
-            public DoubleValue RADIUS { get; set; }
-            public double SOLUPARA { get; set; }
-            public TypeUnitValue MOLVOL { get; set; }
-            public TypeUnitValue HCOMBUST { get; set; }
-
-            /// <summary>
-            /// Keywords of the properties that were set ("MW", "SPGR", "STDDENSITY"...).
-            /// </summary>
-            public List<string> AddedProperties { get; set; }
-
-            public NoLibrary()
-            {
-                AddedProperties = new List<string>();
-            }
         }
 
         /// <summary>

@@ -4,10 +4,10 @@ using System.Collections.Generic;
 namespace HYSYSObjects
 {
     /// <summary>
-    /// A conversion reactor: vapour (V) and liquid (L) outlets, with the input's other products
-    /// (M, W, S) kept by name for the helpers that make them.
+    /// A reactor with vapour (V) and liquid (L) outlets and a reaction set; the input's other
+    /// products (M, W, S) are kept by name for the helpers that make them.
     /// </summary>
-    public class HYSYSConversionReactor : HYSYSUnitOperationBase
+    public class HYSYSPhaseReactor : HYSYSUnitOperationBase
     {
         public string V { get; set; }
         public string L { get; set; }
@@ -17,12 +17,6 @@ namespace HYSYSObjects
         public HYSYSReactionSet ReactionSet { get; set; }
         public DoubleValue AttachedTemperature { get; set; }
         public DoubleValue AttachedPressure { get; set; }
-
-        /// <summary>
-        /// Temperature change of the feed.
-        /// </summary>
-        public DoubleValue AttachedDTFEED { get; set; }
-
         public DoubleValue DP { get; set; }
         public DoubleValue Duty { get; set; }
 
@@ -37,55 +31,34 @@ namespace HYSYSObjects
     }
 
     /// <summary>
-    /// An equilibrium reactor: vapour (V) and liquid (L) outlets, with the input's other products
-    /// (M, W, S) kept by name for the helpers that make them.
+    /// A conversion reactor.
     /// </summary>
-    public class HYSYSEquilibriumReactor : HYSYSUnitOperationBase
+    public class HYSYSConversionReactor : HYSYSPhaseReactor
     {
-        public string V { get; set; }
-        public string L { get; set; }
-        public string M { get; set; }
-        public string W { get; set; }
-        public string S { get; set; }
-        public HYSYSReactionSet ReactionSet { get; set; }
-        public DoubleValue AttachedTemperature { get; set; }
-        public DoubleValue AttachedPressure { get; set; }
-
         /// <summary>
         /// Temperature change of the feed.
         /// </summary>
         public DoubleValue AttachedDTFEED { get; set; }
-
-        public DoubleValue DP { get; set; }
-        public DoubleValue Duty { get; set; }
-
-        /// <summary>
-        /// The vapour and liquid outlets count with OutletStreams.
-        /// </summary>
-        protected override void CollectStreams(List<string> inlets, List<string> outlets)
-        {
-            base.CollectStreams(inlets, outlets);
-            AddStreams(outlets, new[] { V, L });
-        }
     }
 
     /// <summary>
-    /// A Gibbs reactor: vapour (V), liquid (L) and water (W) outlets, inert components, and fixed
+    /// An equilibrium reactor.
+    /// </summary>
+    public class HYSYSEquilibriumReactor : HYSYSPhaseReactor
+    {
+        /// <summary>
+        /// Temperature change of the feed.
+        /// </summary>
+        public DoubleValue AttachedDTFEED { get; set; }
+    }
+
+    /// <summary>
+    /// A Gibbs reactor: a water (W) outlet besides vapour and liquid, inert components, and fixed
     /// component flows or fractions.
     /// </summary>
-    public class HYSYSGibbsReactor : HYSYSUnitOperationBase
+    public class HYSYSGibbsReactor : HYSYSPhaseReactor
     {
-        public string V { get; set; }
-        public string L { get; set; }
-        public string M { get; set; }
-        public string W { get; set; }
-        public string S { get; set; }
-        public HYSYSReactionSet ReactionSet { get; set; }
         public bool IsAdiabatic { get; set; }
-        public DoubleValue AttachedTemperature { get; set; }
-        public DoubleValue AttachedPressure { get; set; }
-        public DoubleValue DP { get; set; }
-        public DoubleValue Duty { get; set; }
         public int MaxIteration { get; set; }
         public double Tolerance { get; set; }
 
@@ -111,12 +84,12 @@ namespace HYSYSObjects
         }
 
         /// <summary>
-        /// The vapour, liquid and water outlets count with OutletStreams.
+        /// The water outlet counts too.
         /// </summary>
         protected override void CollectStreams(List<string> inlets, List<string> outlets)
         {
             base.CollectStreams(inlets, outlets);
-            AddStreams(outlets, new[] { V, L, W });
+            AddStreams(outlets, new[] { W });
         }
     }
 
