@@ -120,15 +120,11 @@ namespace P2Objects
             }
 
             List<HYSYSBaseObject> objects = new List<HYSYSBaseObject>();
-            foreach (P2BaseObject section in sections)
+            foreach (P2BaseObject p2Object in units == null ? sections : sections.Concat(units.Children))
             {
-                ConvertObject(section, objects);
-                foreach (P2BaseObject unit in section is P2UnitOperation ? section.Children : new List<P2BaseObject>())
+                if (p2Object != null)
                 {
-                    if (unit != null)
-                    {
-                        ConvertObject(unit, objects);
-                    }
+                    ConvertObject(p2Object, objects);
                 }
             }
             return objects;
