@@ -49,15 +49,13 @@ namespace Common
         private static Dictionary<string, string> Load()
         {
             Dictionary<string, string> texts = new Dictionary<string, string>();
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Strings.txt");
-            foreach (string line in File.ReadAllLines(path))
+            foreach (string line in DataFile.ReadLines("Strings.txt"))
             {
                 int equal = line.IndexOf('=');
-                if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#") || equal < 0)
+                if (equal >= 0)
                 {
-                    continue;
+                    texts[line.Substring(0, equal).Trim()] = line.Substring(equal + 1).Trim();
                 }
-                texts[line.Substring(0, equal).Trim()] = line.Substring(equal + 1).Trim();
             }
             return texts;
         }

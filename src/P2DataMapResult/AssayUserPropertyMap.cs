@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Common;
 
 namespace P2DataMapResult
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Common;
 using System.IO;
 
 namespace P2DataMapResult

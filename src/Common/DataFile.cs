@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 
-namespace P2DataMapResult
+namespace Common
 {
     /// <summary>
     /// Reads the tables of the Data folder next to the program.
