@@ -87,7 +87,7 @@ namespace P2Objects
         }
 
         public static readonly DependencyProperty IsErrorProperty =
-            DependencyProperty.Register("IsError", typeof(bool), typeof(AssayData), new UIPropertyMetadata(null));
+            DependencyProperty.Register("IsError", typeof(bool), typeof(AssayData), new UIPropertyMetadata(false));
 
         public bool IsError
         {

@@ -2684,7 +2684,7 @@ namespace P2Objects
                 UserCompoent uc = new UserCompoent();
                 // The user database path comes from an application-wide property. The same path is
                 // shown in every note below.
-                string userDatabase = (string)System.Windows.Application.Current.Properties["MainFolder"] + "\\UserComponet.mdb";
+                string userDatabase = System.IO.Path.Combine((string)System.Windows.Application.Current.Properties["MainFolder"], UserCompoent.FileName);
 
                 int sameCopoment = 0;
                 //HYSYS component                

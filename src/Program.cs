@@ -161,7 +161,7 @@ namespace P2Objects
         {
             if (System.Windows.Application.Current == null)
             {
-                new System.Windows.Application();
+                new System.Windows.Application { ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown };
             }
             System.Windows.Application.Current.Properties["MainFolder"] = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/');
         }

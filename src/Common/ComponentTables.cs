@@ -69,7 +69,7 @@ namespace Common
     /// </summary>
     public class UserCompoent
     {
-        private const string FileName = "UserComponents.txt";
+        public const string FileName = "UserComponents.txt";
         private const string NoLibKey = "NOLIB";
         private const string LibKey = "LIB";
         private const string NotConvertedKey = "NOTCONVERTED";
