@@ -629,14 +629,14 @@ namespace P2Objects
                             P2Globalization.GetString("WasNotConverted")));
                 }
             }
-            if (method.Setting.VISCOSITY2 != null)
+            if (method.Setting.ENTROPY2 != null)
             {
-                if (string.IsNullOrEmpty(method.Setting.VISCOSITY2.Qualifier))
+                if (string.IsNullOrEmpty(method.Setting.ENTROPY2.Qualifier))
                 {
                     package0.ConvertNotes.Add(
                         string.Format(
                             "ENTROPY={0} {1}",
-                            method.Setting.VISCOSITY2.Value,
+                            method.Setting.ENTROPY2.Value,
                             P2Globalization.GetString("WasNotConverted")));
                 }
                 else
@@ -644,8 +644,8 @@ namespace P2Objects
                     package0.ConvertNotes.Add(
                         string.Format(
                             "ENTROPY ({0})={1} {2}",
-                            method.Setting.VISCOSITY2.Qualifier,
-                            method.Setting.VISCOSITY2.Value,
+                            method.Setting.ENTROPY2.Qualifier,
+                            method.Setting.ENTROPY2.Value,
                             P2Globalization.GetString("WasNotConverted")));
                 }
             }
@@ -724,14 +724,14 @@ namespace P2Objects
                 }
 
             }
-            if (method.Setting.VISCOSITY2 != null)
+            if (method.Setting.CONDUCTIVITY2 != null)
             {
-                if (string.IsNullOrEmpty(method.Setting.VISCOSITY2.Qualifier))
+                if (string.IsNullOrEmpty(method.Setting.CONDUCTIVITY2.Qualifier))
                 {
                     package0.ConvertNotes.Add(
                         string.Format(
                             "CONDUCTIVITY={0} {1}",
-                            method.Setting.VISCOSITY2.Value,
+                            method.Setting.CONDUCTIVITY2.Value,
                             P2Globalization.GetString("WasNotConverted")));
                 }
                 else
@@ -739,8 +739,8 @@ namespace P2Objects
                     package0.ConvertNotes.Add(
                         string.Format(
                             "CONDUCTIVITY ({0})={1} {2}",
-                            method.Setting.VISCOSITY2.Qualifier,
-                            method.Setting.VISCOSITY2.Value,
+                            method.Setting.CONDUCTIVITY2.Qualifier,
+                            method.Setting.CONDUCTIVITY2.Value,
                             P2Globalization.GetString("WasNotConverted")));
                 }
 

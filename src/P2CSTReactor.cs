@@ -871,7 +871,7 @@ namespace P2Objects
                     _HysysCSTReactor.ConvertNotes.Add(t_Warning);
                 }
 
-                t_Value = UnitConverter.GetHysysValue(UnitClassEnum.Volume, PARAMETER.TESTIMATE);
+                t_Value = UnitConverter.GetHysysValue(UnitClassEnum.Temperature, PARAMETER.TESTIMATE);
                 if (t_Value != null)
                 {
                     t_Warning = string.Format(" PARAMETER TESTIMATE={0} {1}  {2}", t_Value.Value, t_Value.Unit, P2Globalization.GetString("WasNotConverted"));
@@ -902,8 +902,9 @@ namespace P2Objects
                     }
                     foreach (var item in NONVOLATILE.CHARGE)
                     {
-                        t_values = string.Format(" {0},{1}/", item.Key, item.Value.Value);
+                        t_values += string.Format(" {0},{1}/", item.Key, item.Value.Value);
                     }
+                    t_Note = string.Format("{0} {1} " + P2Globalization.GetString("WasNotConverted"), t_Note, t_values);
                     _HysysCSTReactor.ConvertNotes.Add(t_Note);
                 }
 
@@ -924,7 +925,7 @@ namespace P2Objects
                     }
                     foreach (var item in NONVOLATILE.FRACTION)
                     {
-                        t_values = string.Format("{0},{1}/", item.Key, item.Value.Value);
+                        t_values += string.Format("{0},{1}/", item.Key, item.Value.Value);
                     }
                     t_Note = string.Format("{0} {1} " + P2Globalization.GetString("WasNotConverted"), t_Note, t_values);
                     _HysysCSTReactor.ConvertNotes.Add(t_Note);
@@ -942,7 +943,7 @@ namespace P2Objects
 
                 foreach (var item in FESTIMATE)
                 {
-                    t_values = string.Format("{0},{1}/", item.Key, item.Value);
+                    t_values += string.Format("{0},{1}/", item.Key, item.Value);
                 }
                 t_Note = string.Format("{0} {1} " + P2Globalization.GetString("WasNotConverted"), t_Note, t_values);
                 _HysysCSTReactor.ConvertNotes.Add(t_Note);

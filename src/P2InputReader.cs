@@ -37,12 +37,12 @@ namespace P2Objects
                     line = line.Substring(0, comment);
                 }
                 string text = line.Trim();
+                if (text.Length == 0)
+                {
+                    continue;
+                }
                 if (statement == null)
                 {
-                    if (text.Length == 0)
-                    {
-                        continue;
-                    }
                     indent = line.Length - line.TrimStart().Length;
                     if (indent == 0 && text.Equals("END", StringComparison.OrdinalIgnoreCase))
                     {

@@ -668,8 +668,8 @@ namespace P2Objects
                 Units.Add(UnitConverter.GetHysysUnit(UnitClassEnum.TIME, us[0]));
                 Units.Add(UnitConverter.GetHysysUnit(UnitClassEnum.LENGTH, us[1]));
                 Units.Add(UnitConverter.GetHysysUnit(UnitClassEnum.TEMPERATURE, us[2]));
-                Units.Add(UnitConverter.GetHysysUnit(UnitClassEnum.PRESSURE_PDROP, us[2]));
-                if (Units != null && Units.Count == 3)
+                Units.Add(UnitConverter.GetHysysUnit(UnitClassEnum.PRESSURE_PDROP, us[3]));
+                if (Units != null && Units.Count == 4)
                 {
                     string sTemp = string.Format(P2Globalization.GetString("KeyWordWasNotConverted"), "PROFILE");
                     _HysysPlugFlowReactor.ConvertNotes.Add(sTemp);

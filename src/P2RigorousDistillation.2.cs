@@ -872,10 +872,8 @@ namespace P2Objects
             foreach (int key in temp)
             {
                 
-                // i starts at 0, so this branch is taken only when a tray numbered 0 is present.
-                // Otherwise the first key takes the else branch while topVal is still null, and
-                // filling any gap below that first key would throw.
-                if (key == i)
+                // The first key only sets the upper tray.
+                if (topVal == null)
                 {
                     i = key;
                     topVal = dutySDInput[i];

@@ -146,7 +146,7 @@ namespace P2Objects
         private static void ConvertObject(P2BaseObject p2Object, List<HYSYSBaseObject> objects)
         {
             HYSYSBaseObject[] result = p2Object.Convert2HYSYSObj();
-            if (result != null)
+            if (result != null && result.Any(o => o != null))
             {
                 p2Object.SetConvertStatus();
                 objects.AddRange(result.Where(o => o != null));

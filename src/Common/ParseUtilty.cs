@@ -77,11 +77,11 @@ namespace Common
 
         /// <summary>
         /// Splits at every comma. Pieces are trimmed (callers test them with StartsWith) and empty
-        /// pieces are kept; null gives null.
+        /// pieces are dropped, so a trailing comma adds none; null gives null.
         /// </summary>
         public static string[] CutByComma(this string text)
         {
-            return text?.Split(',').Select(piece => piece.Trim()).ToArray();
+            return text?.Split(',').Select(piece => piece.Trim()).Where(piece => piece.Length > 0).ToArray();
         }
 
         /// <summary>
@@ -120,8 +120,8 @@ namespace Common
         /// <summary>
         /// Cuts a statement into the pieces that start with one of the keys, in the order they
         /// appear; a piece runs to the start of the next one, so a comma list inside a key's value
-        /// stays in that piece. Keys are found anywhere in the text (case-sensitive), also inside
-        /// other words, which is why callers list keys such as "DT=" with their '='. A key is not
+        /// stays in that piece. A key is found (case-sensitive) where a word starts outside
+        /// parentheses, so "UID" is not found in "LIQUID" nor "FT" in "AREA(FT2)". A key is not
         /// taken where it starts a value (the last non-blank before it is '=') or where it lies
         /// inside a longer key already taken; of keys starting at one place the longest wins. Text
         /// before the first key is dropped. Name is the key as listed, Content the piece trimmed,
@@ -132,8 +132,15 @@ namespace Common
             var starts = new List<int>();
             var names = new List<string>();
             int takenEnd = 0;
+            int depth = 0;
             for (int i = 0; i < text.Length; i++)
             {
+                bool wordStart = depth == 0 && (i == 0 || !char.IsLetterOrDigit(text[i - 1]));
+                depth = text[i] == '(' ? depth + 1 : text[i] == ')' && depth > 0 ? depth - 1 : depth;
+                if (!wordStart)
+                {
+                    continue;
+                }
                 string best = null;
                 foreach (string key in keys)
                 {

@@ -43,6 +43,14 @@ namespace P2Convert.Tests
             Assert.Equal(new[] { "V1", "B1" }, column.GlobalSpec.Select(s => s.PrimaryID));
             Assert.Equal(40, column.GlobalSpec[0].Value.Value);
             Assert.Equal(new[] { "1", "2" }, column.VaryDutyIDs);
+
+            // A pumparound pseudo product written before another keeps its trays.
+            Assert.Equal("6", column.ExportPumpAroundLiquidFlow["PA5"].StartValue);
+            Assert.Equal("3", column.ExportPumpAroundLiquidFlow["PA5"].EndValue);
+            Assert.Equal(3, column.ExportNetLiquidFlow["NL5"]);
+            // QSPEC from tray 2 fills trays 2 to 11 by interpolation, 0.1 to 1 M*KCAL/H.
+            Assert.Equal(Enumerable.Range(2, 10), column.HeatLossGainSpec.Values.Select(tray => tray.Keys.Single()));
+            Assert.Equal(418680, column.HeatLossGainSpec.Values.First()[2].Value, 3);
             Assert.DoesNotContain(DebugPrint.Messages, m => m.Contains("T1"));
         }
 

@@ -128,6 +128,10 @@ namespace P2Convert.Tests
             Assert.Equal(0.5, reaction.ExtReacRateConst);
             Assert.Equal(new Dictionary<string, double> { { "Ethylene", 1 }, { "Hydrogen", 0.5 } }, reaction.FwdOrder);
             Assert.Equal("V", reaction.RxnPhase);
+
+            // The estimates are noted as not converted, in their own units and with every value.
+            Assert.Contains(reactor.ConvertNotes, note => note.Contains("TESTIMATE=410 C "));
+            Assert.Contains(reactor.ConvertNotes, note => note.Contains("NONVOLATILE CHARGE(M)   1,5/ 2,6/ was not converted."));
         }
 
         [Fact]
@@ -157,6 +161,7 @@ namespace P2Convert.Tests
             Assert.Equal(1.0e6, reaction.FrequencyFactor);
             AssertValue(60000, "kJ/kgmole", reaction.ActivationEnergy);
             Assert.Equal(new Dictionary<string, double> { { "Ethylene", 1 }, { "Hydrogen", 1 } }, reaction.FwdOrder);
+            Assert.Contains("Keyword PROFILE was not converted.", reactor.ConvertNotes);
         }
 
         [Fact]

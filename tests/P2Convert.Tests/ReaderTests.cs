@@ -15,6 +15,8 @@ namespace P2Convert.Tests
                 "",
                 "  COLUMN UID=T1  $ trailing comment",
                 "     PARAMETER TRAY=10, &",
+                "$ a comment line and a blank line inside the statement",
+                "",
                 "         IO=20",
                 "        FEED F1, 2",
                 "  FLASH UID=F2",

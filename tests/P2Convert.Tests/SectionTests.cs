@@ -60,6 +60,7 @@ namespace P2Convert.Tests
             Assert.Equal("PR1", eos.Name);
             Assert.Equal("Peng-Robinson", eos.PropertyPackage);
             Assert.False(eos.IsDefault);
+            Assert.Contains("ENTROPY (L)=CS was not converted.", eos.ConvertNotes);
             var activity = Assert.Single(packages.ActivityFluidPackages);
             Assert.Equal("NRTL1", activity.Name);
             Assert.Equal("NRTL", activity.PropertyPackage);
@@ -87,6 +88,9 @@ namespace P2Convert.Tests
 
             // TEMP= with no value stops the reading of its own statement, with the section's message.
             Assert.Null(streams["S2"].Pressure);
+            // WT=KLB makes the default mole rate thousands of lbmole/hr.
+            Assert.Equal(2000, streams["S3"].Rate.Value);
+            Assert.Equal("lbmole/hr", streams["S3"].Rate.Unit);
             Assert.Contains(P2Globalization.GetString("ParseStream"), Common.DebugPrint.Messages);
 
             var crude = streams["CRUDE"];

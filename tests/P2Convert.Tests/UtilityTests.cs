@@ -1,5 +1,6 @@
 using System.Linq;
 using HYSYSObjects;
+using P2Objects;
 using Common;
 using Xunit;
 
@@ -108,6 +109,7 @@ namespace P2Convert.Tests
 
             Assert.DoesNotContain(converted.Objects, o => o.UID == "D2_BYVOLUME");
             Assert.Contains("DEPRESSURE D2 was not converted.", DebugPrint.Messages);
+            Assert.Equal(VisualBaseNode.ConvertResult.CR_IGNORED, converted.Node("DEPRESSURE UID=D2")._ConvertResult);
 
             var unit = converted.Unit<HYSYSDerpessureUtility>("D3_RELIEF");
             Assert.False(unit.IsVertical);
