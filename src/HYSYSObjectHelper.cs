@@ -130,24 +130,28 @@ namespace P2Objects
 
             List<HYSYSUnitOperationBase> result = new List<HYSYSUnitOperationBase>();
             HYSYSSeparator sep = null;
+            string solidStream = null;
             if (StreamCollection.ContainsKey("S"))
             {
                 string err = "Unit : " + hysysObj.UID + P2Globalization.GetString("Flash_ProductSolidStream") + " " + StreamCollection["S"] + " " + P2Globalization.GetString("WasNotConverted");
                 DebugPrint.OutputDebugString(DebugLevel.Level2, WarningLevel.Level1, err);
+                solidStream = StreamCollection["S"];
                 StreamCollection.Remove("S");
             }
             sep = new HYSYSSeparator();
             sep.UID = NameHelper.CreateName(false, hysysObj.UID);
             for (int i = 0; i < hysysObj.OutletStreams.Count; i++)
             {
-                sep.OutletStreams.Add(hysysObj.OutletStreams[i]);
+                if (hysysObj.OutletStreams[i] != solidStream)
+                    sep.OutletStreams.Add(hysysObj.OutletStreams[i]);
             }
 
-            // Three-phase when there are more than two outlets, or when W appears together with V
-            // or M; otherwise two-phase.
+            // Three-phase when there are more than two outlets besides a solid one, when W appears
+            // together with V or M, or when L and W came with a solid; otherwise two-phase.
             if (sep.OutletStreams.Count > 2 ||
                 ((StreamCollection.ContainsKey("V") && StreamCollection.ContainsKey("W")) ||
-                (StreamCollection.ContainsKey("M") && StreamCollection.ContainsKey("W"))))
+                (StreamCollection.ContainsKey("M") && StreamCollection.ContainsKey("W")) ||
+                (solidStream != null && StreamCollection.ContainsKey("L") && StreamCollection.ContainsKey("W"))))
             {
                 sep.SeparatorType = HYSYSSeparatorType.THREE_PHASE;
 
