@@ -226,7 +226,7 @@ namespace P2Objects
                                 kv = method.Setting.KVALUE_LLE;
                                 if (string.IsNullOrEmpty(kv))
                                 {
-                                    break;
+                                    continue;
                                 }
                             }
 
