@@ -84,7 +84,7 @@ namespace P2Objects
                 {
                     EVALUATE evl = new EVALUATE();
                     this.EVALUATEs.Add(evl);
-                    List<PropertyPair> props = ParseUtilty.GetPropertySplit(new List<string> { CUnitOperation.COMPRESSOR, CUnitOperation.PRESSURE, CUnitOperation.TEMPERATURE,
+                    List<PropertyPair> props = ParseUtilty.GetPropertySplit(new List<string> { CUnitOperation.COMPONENT, CUnitOperation.PRESSURE, CUnitOperation.TEMPERATURE,
                                                                                                 CUnitOperation.TESTIMATE, CUnitOperation.PEST, CUnitOperation.XVALUES,CUnitOperation.POINTS,
                                                                                                 CUnitOperation.DELX,CUnitOperation.DEW,CUnitOperation.PLOT}, strPro.ToUpper());
 
