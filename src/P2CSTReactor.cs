@@ -578,10 +578,10 @@ namespace P2Objects
                     // a shared reaction.
                     string t_ReactionID = UID + "_" + this.RXSTOIC_RXSET + "_" + item.RXID;
                     HYSYSKineticReaction t_HYSYSReaction = t_P2ReactionData.CreateHYSYSKineticRX(item.RXID, t_P2Reaction);
-                    t_HYSYSReaction.ID = t_ReactionID;
 
                     if (t_HYSYSReaction != null)
                     {
+                        t_HYSYSReaction.ID = t_ReactionID;
                         // Component 0 means no base component was given.
                         if (item.COMPONENT != 0)
                         {
@@ -688,8 +688,8 @@ namespace P2Objects
             _HysysCSTReactor.ProductPressure = UnitConverter.GetHysysValue(UnitClassEnum.Pressure, OPERATION.PRESSURE);
             // Liquid volume fraction passed to LiquidVolumnPercent1. It is 0.5 unless the phase
             // branch below sets it. BOIL with VOLUMN sets it to VOLUMN / VMax, e.g. 30 / 100 =
-            // 0.3. L with a volume sets 1, and V with a volume sets 0. The BOIL ratio uses the
-            // values as parsed, before any unit conversion.
+            // 0.3. L with a volume sets 1, and V with a volume sets 0. The BOIL ratio converts
+            // both values to the same volume unit first.
             double t_eights = 0.5;
             // Every phase other than BOIL is treated as single phase.
             _HysysCSTReactor.IsSinglePhase = true;
@@ -712,7 +712,12 @@ namespace P2Objects
                     {
                         if(OPERATION.VOLUMN.Value > 0)
                         {
-                            t_eights = OPERATION.VOLUMN.Value / OPERATION.VMax.Value;
+                            DoubleValue t_Volumn = UnitConverter.GetHysysValue(UnitClassEnum.Volume, OPERATION.VOLUMN);
+                            DoubleValue t_VMax = P2DataMapResult.HYSYSUOMMap.GetConvertedValue(UnitClassEnum.Volume, UnitConverter.GetHysysValue(UnitClassEnum.Volume, OPERATION.VMax), t_Volumn.Unit);
+                            if (t_VMax != null)
+                            {
+                                t_eights = t_Volumn.Value / t_VMax.Value;
+                            }
                         }
                       
                     }
