@@ -2416,6 +2416,13 @@ namespace P2Objects
                               DebugLevel.COMPONENT_INVARIANT, WarningLevel.NOT_CONVERT,
                                  string.Format("COMPONENT DATA NONLIBRARY {0}  MOLVOL {1}", kvp.Value, P2Globalization.GetString("Comp_MOLVOLNotConverted")));
                     }
+                    if (InvariantProperty.STDDENSITY != null
+                        && InvariantProperty.STDDENSITY.Keys.ToList().Contains(kvp.Key))
+                    {
+                        noCom.STDDENSITY = UnitConverter.GetHysysValue(UnitClassEnum.MassDensity, InvariantProperty.STDDENSITY[kvp.Key]);
+                        noCom.AddedProperties.Add("STDDENSITY");
+                        DataLose = true;
+                    }
                     // Tabular density is used only when no STDDENSITY, SPGR or API value exists
                     // for the index, so a direct density value always wins over the averaged
                     // tabular value.
@@ -2857,9 +2864,9 @@ namespace P2Objects
             kivs.Temp2 = UnitConverter.GetHysysValue(UnitClassEnum.DT_TEMPERATURE, assayStream.KVIS.Temp2);
             kivs.Stream = assayStream.KVIS.Stream;
 
-            // This factor is what 1.0 becomes in the target temperature unit. The viscosity data
+            // This factor is what 1.0 becomes in the target viscosity unit. The viscosity data
             // values are multiplied by it, and the keys are not changed.
-            double factor = UnitConverter.GetHysysValue(UnitClassEnum.DT_TEMPERATURE, 1.0, string.Empty).Value;
+            double factor = UnitConverter.GetHysysValue(UnitClassEnum.KinematicViscosity, 1.0, assayStream.KVIS.KinematicViscosityUnit).Value;
 
             // Both viscosity curves are copied only when both exist. If one is missing, the target
             // has neither.
@@ -3446,9 +3453,9 @@ namespace P2Objects
                 {
                     foreach (LIBID.CompLIBID lib in LIBIDs.LIBIDs.Values.ToList())
                     {
-                        // Add throws if two library components share a name, and the catch then
-                        // discards the whole result.
-                        compIndex.Add(lib.Name, lib.nIndex);
+                        // A repeated name keeps the index of the last library component with
+                        // that name.
+                        compIndex[lib.Name] = lib.nIndex;
                     }
 
                     foreach (UserCompoent.NotConvertedComp c in newUC.UserCompMapNoLib)
