@@ -608,11 +608,15 @@ namespace P2Objects
                     separator = new HYSYSSeparator();
                     separator.SeparatorType = HYSYSSeparatorType.ThreeOutlet;
                     separator.UID = NameHelper.CreateName(false);
-                    // V and L are added again because the single-product branches above removed
-                    // them from the outlet list.
-                    ConversionReactor.OutletStreams.Add(ConversionReactor.V);
-                    ConversionReactor.OutletStreams.Add(ConversionReactor.L);
+                    // V and L are added only when they are not already in the outlet list.
+                    if (!ConversionReactor.OutletStreams.Contains(ConversionReactor.V))
+                        ConversionReactor.OutletStreams.Add(ConversionReactor.V);
+                    if (!ConversionReactor.OutletStreams.Contains(ConversionReactor.L))
+                        ConversionReactor.OutletStreams.Add(ConversionReactor.L);
                     separator.HeavyLiquidtStream = ConversionReactor.W;
+                    // W, and M when given, come from the separator and its mixer, not the reactor.
+                    ConversionReactor.OutletStreams.Remove(ConversionReactor.W);
+                    ConversionReactor.OutletStreams.Remove(ConversionReactor.M);
 
                     // When both V and L were named, those names move to the separator outlets and
                     // the reactor gets fresh internal names, so the user's streams come out after
@@ -623,6 +627,10 @@ namespace P2Objects
                         string WliquidOutletStream = ConversionReactor.L;
                         ConversionReactor.V = NameHelper.CreateName(true);
                         ConversionReactor.L = NameHelper.CreateName(true);
+                        ConversionReactor.OutletStreams.Remove(WvapourOutletStream);
+                        ConversionReactor.OutletStreams.Remove(WliquidOutletStream);
+                        ConversionReactor.OutletStreams.Add(ConversionReactor.V);
+                        ConversionReactor.OutletStreams.Add(ConversionReactor.L);
                         separator.VapourOutletStream = WvapourOutletStream;
                         separator.LiquidOutletStream = WliquidOutletStream;
                     }
@@ -794,7 +802,7 @@ namespace P2Objects
                             // The reaction ID joins the unit UID, reaction set and reaction ID,
                             // e.g. unit "R1", set "S1", reaction "2" gives "R1_S1_2", so the same
                             // reaction used by two reactors stays distinct.
-                            string rxID = this.UID + "_" + this.Rxstoic.RXSET + "_" + rx.RXID;
+                            string rxID = this.UID + "_" + (this.Rxstoic != null ? this.Rxstoic.RXSET : null) + "_" + rx.RXID;
                             try
                             {
                                 // Both dictionary lookups throw when the set or reaction is
