@@ -392,7 +392,7 @@ namespace P2Objects
                 ConvertRxstoicData(HyEquilibriumReactor);
             }
 
-            if (Reactions != null)
+            if (Reactions != null || Rxcalc.MODEL == RXModelType.SHIFT || Rxcalc.MODEL == RXModelType.METHANATION)
             {
                 ConvertReactionsData(HyEquilibriumReactor, ObjCollection);
             }
@@ -561,19 +561,28 @@ namespace P2Objects
                     separator.SeparatorType = HYSYSObjects.HYSYSSeparatorType.ThreePhase;
 
                     separator.UID = NameHelper.CreateName(false);
-                    // The current V and L names are added to the reactor outlets again before any
-                    // renaming below.
-                    HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.V);
-                    HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.L);
+                    // The current V and L names are added to the reactor outlets, when not already
+                    // there, before any renaming below.
+                    if (!HyEquilibriumReactor.OutletStreams.Contains(HyEquilibriumReactor.V))
+                        HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.V);
+                    if (!HyEquilibriumReactor.OutletStreams.Contains(HyEquilibriumReactor.L))
+                        HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.L);
                     separator.HeavyLiquidtStream = HyEquilibriumReactor.W;
+                    // W, and M when given, come from the separator and its mixer, not the reactor.
+                    HyEquilibriumReactor.OutletStreams.Remove(HyEquilibriumReactor.W);
+                    HyEquilibriumReactor.OutletStreams.Remove(HyEquilibriumReactor.M);
                     // When both V and L were named by the user, the separator takes over those
                     // names and the reactor gets fresh generated V and L streams that feed it.
                     if(IsVSpecified && IsLSpecified)
                     {
                         string replaceV = HyEquilibriumReactor.V;
                         string replaceL = HyEquilibriumReactor.L;
+                        HyEquilibriumReactor.OutletStreams.Remove(replaceV);
+                        HyEquilibriumReactor.OutletStreams.Remove(replaceL);
                         HyEquilibriumReactor.V = NameHelper.CreateName(true);
                         HyEquilibriumReactor.L = NameHelper.CreateName(true);
+                        HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.V);
+                        HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.L);
                         separator.VapourOutletStream = replaceV;
                         separator.LiquidOutletStream = replaceL;
                     }
@@ -637,12 +646,12 @@ namespace P2Objects
             // DTFEED then keeps its default of 0, so the outlet follows the feed temperature.
             if (IsDTFEEDSet || (!IsDTFEEDSet && Operation.TEMPERATURE == null && !Operation.ISADIABATIC))
             {
-                EquilibriumReactor.AttachedDTFEED = UnitConverter.GetHysysValue(UnitClassEnum.Temperature, Operation.DTFEED);
+                EquilibriumReactor.AttachedDTFEED = UnitConverter.GetHysysValue(UnitClassEnum.Delta_T, Operation.DTFEED);
             }
             else if (Operation.TEMPERATURE != null)
             {
                 // This branch is reached only when a temperature is given and DTFEED is not set.
-                EquilibriumReactor.AttachedTemperature = UnitConverter.GetHysysValue(UnitClassEnum.Delta_T, Operation.TEMPERATURE);
+                EquilibriumReactor.AttachedTemperature = UnitConverter.GetHysysValue(UnitClassEnum.Temperature, Operation.TEMPERATURE);
             }
 
             // An adiabatic block has a DUTY of 0 unless a value is given, so the duty is written
@@ -721,7 +730,7 @@ namespace P2Objects
                         {
                             // Reaction names combine the unit UID, the RXSET and the reaction ID.
                             // For example, unit R1, set shift and reaction S give R1_shift_S.
-                            string rxname = UID + "_" + Rxstoic.RXSET + "_" + reaction.RXID;
+                            string rxname = UID + "_" + (Rxstoic != null ? Rxstoic.RXSET : string.Empty) + "_" + reaction.RXID;
                             try
                             {
                                 // This lookup throws when the set or reaction ID is missing from
@@ -817,7 +826,7 @@ namespace P2Objects
                 // SHIFT and METHANATION build their own reaction set, named by the unit UID and
                 // the model, for example R1_Equil_SHIFT.
                 EquilibriumReactor.ReactionSet = new HYSYSObjects.HYSYSReactionSet(UID + "_" + "Equil" + "_" + Rxcalc.MODEL.ToString());
-                if (Reactions.Count != 0)
+                if (Reactions != null && Reactions.Count != 0)
                 {
                     //only when the reaction number is not zero, we can create the reactionset
                     foreach (var reaction in Reactions)
