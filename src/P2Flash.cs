@@ -443,10 +443,9 @@ namespace P2Objects
                 else if (this.ADIABATIC != null && this.ADIABATIC.IsAdiabatic)
                 {
                     _Flash.IsAdiabatic = true;
-                    // Each DEFINE overwrites Duty in turn, so the last DEFINE in the list decides
-                    // the result. If it is a DUTY define with no second reference, Duty becomes
+                    // A DUTY define with no second reference anywhere in the list makes Duty
                     // null, which SelectEquipmentForReplace then treats as zero duty and turns
-                    // into a valve. Any other define restores the ADIABATIC duty.
+                    // into a valve. Otherwise the ADIABATIC duty is used.
                     if (GlobalDefine != null && GlobalDefine.Count > 0)
                     {
                         foreach (DEFINE define in GlobalDefine)
@@ -454,6 +453,7 @@ namespace P2Objects
                             if (define.MainProperty.StartsWith(CUnitOperation.DUTY) && string.IsNullOrEmpty(define.SecondRefID))
                             {
                                 _Flash.Duty = null;
+                                break;
                             }
                             else
                             {
@@ -757,6 +757,7 @@ namespace P2Objects
             SetSpec(logicFlash, valve);
             valve.FluidPackage = logicFlash.FluidPackage;
             valve.SetCreateStreams(_HysysObjects);
+            valve.GlobalDefine = this._Flash.GlobalDefine;
         }
 
         /// <summary>
