@@ -18,6 +18,7 @@ namespace P2Objects
         public P2Furnace.Parameter REALPARA { get; set; }
         public bool USEDPCORRELATION { get; set; }
         public bool ADDVAVLE { get; set; }
+        private readonly List<string> parameterSlots = new List<string>();
 
         public P2Furnace(P2BaseObject obj)
         {
@@ -80,7 +81,22 @@ namespace P2Objects
                     propertyValue = ParseUtilty.RemoveHead(childName, ' ');
                     var iPropertyValue = Convert.ToInt32(ParseUtilty.GetParentheses(childName).Trim());
 
-                    this.REALPARA = new Parameter(propertyValue, iPropertyValue);
+                    var values = propertyValue.Split(',');
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        var slot = iPropertyValue + i - 1;
+                        if (values[i].Length == 0 || slot < 0)
+                        {
+                            continue;
+                        }
+                        while (this.parameterSlots.Count <= slot)
+                        {
+                            this.parameterSlots.Add(string.Empty);
+                        }
+                        this.parameterSlots[slot] = values[i];
+                    }
+
+                    this.REALPARA = new Parameter(string.Join(",", this.parameterSlots), 1);
                 }
             }
 
@@ -106,7 +122,10 @@ namespace P2Objects
                 // The sides must be converted before the parameters, because the valve is placed
                 // on the first tube-side outlet that ConvertSides fills in.
                 this.ConvertSides(hengineFurnace, hObjects);
-                this.ConvertParameters(hengineFurnace, hObjects);
+                if (this.REALPARA != null)
+                {
+                    this.ConvertParameters(hengineFurnace, hObjects);
+                }
                 // This runs last, because the mixer handling in ConvertSides rewrites the side
                 // inlet lists.
                 this.SetInletStreams(hengineFurnace);
@@ -449,12 +468,12 @@ namespace P2Objects
                         {
                             //do not detect FEED in sides
                             FindCorrectIndex(ref  startIndex, source, "FEED");
-                            // This applies when FEED is the last keyword in the split.
-                            if (num==propertySplits.Count && startIndex>0)
-                            {
-                                strFeed = source.Substring(0, startIndex);
-                                source = source.Remove(startIndex );
-                            }
+                        }
+                        // This applies when FEED is the last keyword in the split.
+                        if (num==propertySplits.Count && startIndex>-1)
+                        {
+                            strFeed = source.Substring(startIndex);
+                            source = source.Remove(startIndex );
                         }
  
                         continue;
