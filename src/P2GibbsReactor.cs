@@ -913,11 +913,14 @@ namespace P2Objects
             {
                 #region Product 语句存在
                 
-                // Each named product phase becomes an outlet stream; dic.Add throws if a phase
-                // letter repeats.
+                // Each named product phase except M becomes an outlet stream, since M comes from the
+                // mixer below; dic.Add throws if a phase letter repeats.
                 foreach (string coni in PRODUCT.AddedPropertyList)
                 {
-                    GibbsReactor.OutletStreams.Add(this.PRODUCT.GetProperty(coni).ToString());
+                    if (coni != "M")
+                    {
+                        GibbsReactor.OutletStreams.Add(this.PRODUCT.GetProperty(coni).ToString());
+                    }
                     dic.Add(coni, this.PRODUCT.GetProperty(coni).ToString());
                     if(coni == "V")
                     {
@@ -1204,7 +1207,7 @@ namespace P2Objects
                     {
                         // The ID for each reaction joins UID, set name and reaction ID with
                         // underscores, for example "R1_S_RX2".
-                        string HYSYSRxnID = this.UID + "_" + this.Rxstoic.RXSET + "_" + reaction.RXID;
+                        string HYSYSRxnID = this.UID + "_" + (this.Rxstoic != null ? this.Rxstoic.RXSET : null) + "_" + reaction.RXID;
                         // Each reaction has its own try, so a missing set or reaction ID is logged
                         // and the remaining reactions are still converted.
                         try
