@@ -438,7 +438,7 @@ namespace P2Objects
                             }
                         }
                     }
-                    else if (prop.StartsWith(CUnitOperation.POINTS))
+                    else if (prop.StartsWith(CUnitOperation.POINTS) && prop.Contains("="))
                         this.POINTS = int.Parse(ParseUtilty.GetStringValue(prop.Trim()));
                 }
             }
