@@ -747,14 +747,14 @@ namespace P2Objects
                         if (indexStart < 0)
                         {
                             FindCorrectIndex(ref indexStart, source, "FEED");
-                            // This branch runs only when FEED is the last key found. The chain is
-                            // then everything before the FEED position, and the source is cut at
-                            // that position.
-                            if (count == propertysplit.Count && indexStart > 0)
-                            {
-                                FeedChain = source.Substring(0, indexStart);
-                                source = source.Remove(indexStart);
-                            }
+                        }
+                        // This branch runs only when FEED is the last key found. The chain is
+                        // then everything from the FEED position on, and the source is cut at
+                        // that position.
+                        if (count == propertysplit.Count && indexStart > -1)
+                        {
+                            FeedChain = source.Substring(indexStart);
+                            source = source.Remove(indexStart);
                         }
                         // Every pair after FEED is skipped until the first one that follows it.
                         // That pair marks where the feed list ends.
