@@ -289,9 +289,12 @@ namespace P2Objects
                                                 // gives "DEFAULT=V" and " COMPONENT=1 L/2 V", and
                                                 // the commas inside the component list stay in the
                                                 // second part. If COMPONENT appears with no comma at
-                                                // all, Split returns a single element and reading
-                                                // index 1 throws.
+                                                // all, the whole line is taken as the component part.
                                                 strArrTmp = strLine.Split(charSeparators, 2);
+                                                if (strArrTmp.Length < 2)
+                                                {
+                                                    strArrTmp = new string[] { null, strLine };
+                                                }
                                             }
                                             else
                                             {
@@ -520,6 +523,10 @@ namespace P2Objects
                                                 // first comma separates the default phase from the
                                                 // component list.
                                                 strArrTmp = strLine.Split(charSeparators, 2);
+                                                if (strArrTmp.Length < 2)
+                                                {
+                                                    strArrTmp = new string[] { null, strLine };
+                                                }
                                             }
                                             else
                                             {
@@ -873,8 +880,8 @@ namespace P2Objects
                 HYSYSRX.ExtReacRateConst = p2RX.KINETIC.TEXPONENT;
             }
 
-            // The orders are keyed by simulator component name. If the name lookup gives null, the
-            // dictionary Add throws, and it also throws if two IDs map to the same name.
+            // The orders are keyed by simulator component name. An ID with no name is skipped with
+            // a warning, and the dictionary Add throws if two IDs map to the same name.
             if (p2RX.KORDER != null
                 && p2RX.KORDER.Count > 0)
             {
@@ -884,7 +891,16 @@ namespace P2Objects
                     {
                         HYSYSRX.FwdOrder = new Dictionary<string, double>();
                     }
-                    HYSYSRX.FwdOrder.Add(P2Component.GetHYSYSCompName(korder.Key), korder.Value);
+                    string compName = P2Component.GetHYSYSCompName(korder.Key);
+                    if (string.IsNullOrEmpty(compName))
+                    {
+                        if (string.Compare(ApplicationName.appName.Trim(), "HYSYS", true) == 0)
+                        {
+                            DebugPrint.OutputDebugString(DebugLevel.All, WarningLevel.Warning, string.Format(P2Globalization.GetString(@"KOrderComponentNotFound"), p2RX.ID, korder.Key));
+                        }
+                        continue;
+                    }
+                    HYSYSRX.FwdOrder.Add(compName, korder.Value);
                 }
             }
 
