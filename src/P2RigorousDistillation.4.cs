@@ -508,7 +508,7 @@ namespace P2Objects
                                 strAP = "TL";
                                 // This drops the trailing segment after the last comma so the
                                 // TOTAL marker does not reach TrayFlowRate.
-                                strC = strC.Substring(0, strC.LastIndexOf(",") - 1).Trim();
+                                strC = strC.Substring(0, strC.LastIndexOf(",")).Trim();
                             }
                             TrayFlowRate ldraw = new TrayFlowRate(strC, flowBasis, strAP, unit);
                             // A stream named twice in one property makes Add throw. That raises
@@ -533,7 +533,7 @@ namespace P2Objects
                             if (strVDRAW.Contains("TOTAL"))
                             {
                                 strAP = "TV";
-                                strC = strC.Substring(0, strC.LastIndexOf(",") - 1).Trim();
+                                strC = strC.Substring(0, strC.LastIndexOf(",")).Trim();
                             }
                             TrayFlowRate vdraw = new TrayFlowRate(strC, flowBasis, strAP, unit);
                             VDRAW.Add(tray, vdraw);
