@@ -32,18 +32,23 @@ namespace P2Objects
                     return;
                 }
                 int index = sSource.IndexOf(CUnitOperation.SECTION);
-                // The range ends at the second comma after the keyword, so it holds two
-                // comma-separated bounds. For example, "SECTION=1,10,PASSES=2" yields
+                // The range ends at the second comma after the keyword, or at the end of the
+                // string when it is the last entry, so it holds two comma-separated bounds.
+                // For example, "SECTION=1,10,PASSES=2" yields
                 // "SECTION=1,10".
                 int index1 = sSource.IndexOf(",", sSource.IndexOf(",", index) + 1);
+                if (index1 < 0 && sSource.IndexOf(",", index) >= 0)
+                {
+                    index1 = sSource.Length;
+                }
                 if (index1 > 0)
                 {
                     string sSection = sSource.Substring(index, index1 - index);
                     SECTION = ParseUtilty.GetRangeValue(sSection);
-                    // The range and its trailing comma are removed from the caller's string, which
+                    // The range and its trailing comma, if any, are removed from the caller's string, which
                     // is passed by ref, so later keyword parsing never sees the section bounds
                     // again.
-                    sSource = sSource.Remove(index, index1 - index + 1);
+                    sSource = sSource.Remove(index, Math.Min(index1 - index + 1, sSource.Length - index));
                 }
             }
         }
