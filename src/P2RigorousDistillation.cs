@@ -653,7 +653,7 @@ namespace P2Objects
                             strStage = ParseUtilty.GetParentheses(strOption);
                         }
 
-                        TrayEff = new TrayEfficiency(strData, strStage);
+                        CompEff = new ComponentEfficiency(strData, strStage);
 
                     }
                     else if (strSubObjName.StartsWith(CUnitOperation.EFACTOR))
