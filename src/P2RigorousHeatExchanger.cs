@@ -546,7 +546,7 @@ namespace P2Objects
                 case "0000": heatExchanger.TubeThickness = new DoubleValue("mm", 11.532); break;
                 case "000": heatExchanger.TubeThickness = new DoubleValue("mm", 10.795); break;
                 case "00": heatExchanger.TubeThickness = new DoubleValue("mm", 9.652); break;
-                case "0": heatExchanger.TubeThickness = new DoubleValue("mm", 8.639); break;
+                case "0": heatExchanger.TubeThickness = new DoubleValue("mm", 8.636); break;
                 case "1": heatExchanger.TubeThickness = new DoubleValue("mm", 7.620); break;
                 case "2": heatExchanger.TubeThickness = new DoubleValue("mm", 7.214); break;
                 case "3": heatExchanger.TubeThickness = new DoubleValue("mm", 6.579); break;
@@ -566,7 +566,7 @@ namespace P2Objects
                 case "17": heatExchanger.TubeThickness = new DoubleValue("mm", 1.473); break;
                 case "18": heatExchanger.TubeThickness = new DoubleValue("mm", 1.245); break;
                 case "19": heatExchanger.TubeThickness = new DoubleValue("mm", 1.067); break;
-                case "20": heatExchanger.TubeThickness = new DoubleValue("mm", 0.839); break;
+                case "20": heatExchanger.TubeThickness = new DoubleValue("mm", 0.889); break;
                 case "21": heatExchanger.TubeThickness = new DoubleValue("mm", 0.813); break;
                 case "22": heatExchanger.TubeThickness = new DoubleValue("mm", 0.711); break;
                 case "23": heatExchanger.TubeThickness = new DoubleValue("mm", 0.635); break;
