@@ -737,11 +737,11 @@ namespace P2Objects
                             // In that case a plain search for "FEED=" fails and the keyword is
                             // located allowing for the gap.
                             FindCorrectIndex(ref nStartIndex, sSource, "FEED");//兼容等号附近夹杂空格的字符串导致v值读入feed流股的情况
-                            if (propertyPairCount == propertyPairs.Count && nStartIndex>0)
-                            {
-                                strTempFeed = sSource.Substring(0, nStartIndex);
-                                sSource = sSource.Remove(nStartIndex);
-                            }
+                        }
+                        if (propertyPairCount == propertyPairs.Count && nStartIndex > -1)
+                        {
+                            strTempFeed = sSource.Substring(nStartIndex);
+                            sSource = sSource.Remove(nStartIndex);
                         }                        
                     }
                     else if(bFinded)
