@@ -158,8 +158,8 @@ namespace P2Objects
                     }
                     else if (unitTypeKey == "MOLARENTHALPY")
                     {
-                        // Molar enthalpy always uses the default unit's coefficient times 1000,
-                        // even when a key was given.
+                        // With no key, molar enthalpy uses the default unit's coefficient times
+                        // 1000.
                         retValue.Value = valueIn * unitType.DefaultUnit.HYSYSMutiCoef * 1000d;
                     }
                     else if (unitTypeKey == "VELO")
@@ -185,7 +185,7 @@ namespace P2Objects
                     }
                     else if (unitTypeKey == "MOLARENTHALPY")
                     {
-                        retValue.Value = valueIn * unitType.DefaultUnit.HYSYSMutiCoef * 1000d;
+                        retValue.Value = valueIn * unitType.Get(unitKey).HYSYSMutiCoef * 1000d;
                     }
                     else
                     {
@@ -203,6 +203,11 @@ namespace P2Objects
                             break;
                         }
                     }
+                }
+                else
+                {
+                    retValue.Value = valueIn;
+                    retValue.Unit = string.Empty;
                 }
 
                 // Fraction with no key gets an empty unit on purpose, meaning it is dimensionless.
