@@ -50,11 +50,11 @@ namespace P2Objects
                         if (indexFeedStart < 0)
                         {
                             FindCorrectIndex(ref indexFeedStart, source, "FEED");
-                            if (index == pairs.Count && indexFeedStart > 0)
-                            {
-                                strFeed = source.Substring(0, indexFeedStart);
-                                source = source.Remove(indexFeedStart);
-                            }
+                        }
+                        if (index == pairs.Count && indexFeedStart > -1)
+                        {
+                            strFeed = source.Substring(indexFeedStart);
+                            source = source.Remove(indexFeedStart);
                         }
                     }
                     else
