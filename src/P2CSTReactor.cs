@@ -629,7 +629,11 @@ namespace P2Objects
                                 {
                                     t_HYSYSReaction.FwdOrder = new Dictionary<string, double>();
                                 }
-                                t_HYSYSReaction.FwdOrder.Add(P2Component.GetHYSYSCompName(kItem.Key), kItem.Value);
+                                string compName = P2Component.GetHYSYSCompName(kItem.Key);
+                                if (!string.IsNullOrEmpty(compName))
+                                {
+                                    t_HYSYSReaction.FwdOrder.Add(compName, kItem.Value);
+                                }
                             }
                         }
 

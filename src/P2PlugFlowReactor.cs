@@ -480,7 +480,11 @@ namespace P2Objects
                                     {
                                         hyreac.FwdOrder = new Dictionary<string, double>();
                                     }
-                                    hyreac.FwdOrder.Add(P2Component.GetHYSYSCompName(item.Key), item.Value);
+                                    string compName = P2Component.GetHYSYSCompName(item.Key);
+                                    if (!string.IsNullOrEmpty(compName))
+                                    {
+                                        hyreac.FwdOrder.Add(compName, item.Value);
+                                    }
                                 }
                             }
 
