@@ -442,7 +442,7 @@ namespace P2Objects
             }
             #endregion
             #region REACTION
-            if (Reactions != null)
+            if (Reactions != null || Rxcalc.MODEL == RXModelType.SHIFT || Rxcalc.MODEL == RXModelType.METHANATION)
             {
                 ConvertReactionsData(ConversionReactor, objCollection);
             }
@@ -885,7 +885,7 @@ namespace P2Objects
             {
                 //反应名设为 当前唯一UID+MODEL
                 ConversionReactor.ReactionSet = new HYSYSReactionSet(this.UID + "_Conv_" + Rxcalc.MODEL.ToString());
-                if (this.Reactions.Count > 0)
+                if (this.Reactions != null && this.Reactions.Count > 0)
                 {
                     foreach (REACTION reactionitem in this.Reactions)
                     {
