@@ -61,6 +61,9 @@ namespace P2Convert.Tests
 
             var column = converted.Unit<HYSYSColumn>("T2");
             Assert.Equal(HYSYSCondenserTypeEnum.TotalCondenser, column.CondenserType);
+            // TOTAL after a draw's rate or tray is cut off whole.
+            Assert.Equal(12.5, column.ColumnProducts["P5"][6].Value);
+            Assert.Equal(new[] { 10 }, column.ColumnProducts["P6"].Keys);
 
             // PTOP=10, DPCOLUMN=0.5 over 10 trays, one share taken off for the reboiler.
             Assert.Equal("bar", column.ColumnTopPressure.Unit);

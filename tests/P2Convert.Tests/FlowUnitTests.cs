@@ -52,15 +52,21 @@ namespace P2Convert.Tests
         [Fact]
         public void FlashDefinesSplitIntoLocalAndGlobalAndTheDutyDefineReplacesTheDuty()
         {
-            var separator = new Converted("flow_flash_define.inp").Unit<HYSYSSeparator>("F4");
+            var converted = new Converted("flow_flash_define.inp");
+            var separator = converted.Unit<HYSYSSeparator>("F4");
 
             Assert.Equal(new[] { "VAP", "LIQ" }, separator.OutletStreams);
             Assert.Equal("S1", Assert.Single(separator.LocalDefine).FirstRefID);
             var global = Assert.Single(separator.GlobalDefine);
             Assert.Equal("F9", global.FirstRefID);
             Assert.Equal(new[] { global.P2DefineExpression }, HYSYSBaseObject.g_mapDefine["F4"]);
+            // The duty define decides even when another define follows it.
             Assert.Null(separator.Duty);
             Assert.Equal(1000, separator.OutletStreamPressure.Value);
+
+            // A one-product flash that becomes a valve keeps its defines.
+            var valve = converted.Unit<HYSYSValve>("F5");
+            Assert.Equal("F9", Assert.Single(valve.GlobalDefine).FirstRefID);
         }
 
         [Fact]
@@ -97,6 +103,16 @@ namespace P2Convert.Tests
             var letdown = converted.Unit<HYSYSValve>("V2");
             Assert.Equal("bar", letdown.ATTACHED_PRESSURE.Unit);
             Assert.Equal(12, letdown.ATTACHED_PRESSURE.Value);
+
+            // A solid product is dropped: V and L leave a two-phase separator, L and W a three-phase one.
+            var separator = converted.Unit<HYSYSSeparator>("V3_1");
+            Assert.Equal(HYSYSSeparatorType.TwoPhase, separator.SeparatorType);
+            Assert.Equal(new[] { "S4", "S5" }, separator.OutletStreams);
+            Assert.DoesNotContain(converted.Objects.OfType<HYSYSStream>(), s => s.Stream == "S6" || s.Stream == "S9");
+            var water = converted.Unit<HYSYSSeparator>("V4_1");
+            Assert.Equal(HYSYSSeparatorType.ThreePhase, water.SeparatorType);
+            Assert.Equal("S7", water.LiquidOutletStream);
+            Assert.Equal("S8", water.HeavyLiquidtStream);
         }
 
         [Fact]

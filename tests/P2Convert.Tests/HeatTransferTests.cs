@@ -177,6 +177,9 @@ namespace P2Convert.Tests
             Assert.DoesNotContain("P2", furnace.OutletStreams);
             Assert.Equal("kPa", valve.ATTACHED_PRESSUREDROP.Unit);
             Assert.Equal(150, valve.ATTACHED_PRESSUREDROP.Value);
+
+            // A furnace without PARAMETER lines still converts.
+            Assert.Equal(new[] { "P5" }, converted.Unit<HYSYSFiredHeater>("H2").TUBESIDEINLETSTREAMS);
         }
 
         [Fact]
@@ -194,7 +197,9 @@ namespace P2Convert.Tests
             Assert.Equal(new double[] { 2000 }, table.PRESSUREs.Values);
             Assert.Equal(6, table.Points);
 
+            // POINTS with no value on the second line of E1 is passed over.
             Assert.Equal(12, converted.Unit<HYSYSHeatExchanger>("E1").HcurvePlotPoint);
+            Assert.DoesNotContain("Unit operation HCURVE HC1 could not be read completely.", DebugPrint.Messages);
             Assert.Equal(VisualBaseNode.ConvertResult.CR_PASSED, converted.Node("HCURVE")._ConvertResult);
             Assert.Contains("HCURVE UID=HC1, ISOTHERMAL STREAM=S3 was not converted.", DebugPrint.Messages);
         }

@@ -39,6 +39,12 @@ namespace P2Convert.Tests
             AssertValue(15000, "kcal/kgmole", kinetic.ActivationEnergy);
             Assert.Equal(0.5, kinetic.ExtReacRateConst);
             Assert.Equal(new Dictionary<string, double> { { "Ethylene", 1 }, { "Hydrogen", 0.5 } }, kinetic.FwdOrder);
+
+            // Phases given for components alone, and an order of a component that is not in the list.
+            var phases = set.P2RXsDic["HYD2"];
+            Assert.Equal(2, phases.KPHASE.COMPONENT.Count);
+            Assert.Equal(2, phases.EPHASE.COMPONENT.Count);
+            Assert.Equal(new Dictionary<string, double> { { "Ethylene", 1 } }, data.CreateHYSYSKineticRX("K2", phases).FwdOrder);
         }
 
         [Fact]
@@ -59,6 +65,14 @@ namespace P2Convert.Tests
             Assert.Equal(new Dictionary<string, double> { { "Methane", -1 }, { "H2O", -1 }, { "CO", 1 }, { "Hydrogen", 3 } }, reaction.Stoichiometry);
             Assert.Equal("Methane", reaction.ReactionBasis.BaseComponent);
             Assert.Equal(0.8, reaction.C0);
+
+            // With W the reactor feeds a separator that gives V, L and W; the shift model with no
+            // REACTION has its own reaction.
+            var water = converted.Unit<HYSYSConversionReactor>("R2");
+            Assert.Equal(new[] { water.V, water.L }, water.OutletStreams);
+            var separator = Assert.Single(converted.Objects.OfType<HYSYSSeparator>());
+            Assert.Equal(new[] { "V2", "L2", "W2" }, new[] { separator.VapourOutletStream, separator.LiquidOutletStream, separator.HeavyLiquidtStream });
+            Assert.Equal("SHIFT", Assert.Single(water.ReactionSet.HYSYSReactions).ID);
         }
 
         [Fact]
@@ -132,6 +146,11 @@ namespace P2Convert.Tests
             // The estimates are noted as not converted, in their own units and with every value.
             Assert.Contains(reactor.ConvertNotes, note => note.Contains("TESTIMATE=410 C "));
             Assert.Contains(reactor.ConvertNotes, note => note.Contains("NONVOLATILE CHARGE(M)   1,5/ 2,6/ was not converted."));
+
+            // A boiling reactor: VOLUME(L)=500 is a quarter of VMAX(M3)=2.
+            var boiling = converted.Unit<HYSYSCSTReactor>("CS2");
+            Assert.False(boiling.IsSinglePhase);
+            Assert.Equal(0.25, boiling.LiquidVolumnPercent1, 6);
         }
 
         [Fact]
@@ -177,6 +196,11 @@ namespace P2Convert.Tests
             Assert.Empty(converted.Objects.OfType<HYSYSCSTReactor>());
             Assert.Contains("Unit operation CSTR CS1 could not be converted completely.", DebugPrint.Messages);
             Assert.Equal(VisualBaseNode.ConvertResult.CR_IGNORED, converted.Node("CSTR UID=CS1")._ConvertResult);
+            // Without RXSTOIC the reactions are not converted and the reactors still are.
+            Assert.Contains("Unit R2: reaction R2__RX1 could not be converted.", DebugPrint.Messages);
+            Assert.Contains("Unit EQ2: reaction EQ2__RX1 could not be converted.", DebugPrint.Messages);
+            Assert.Contains("Unit G2: reaction G2__RX1 could not be converted.", DebugPrint.Messages);
+            converted.Unit<HYSYSGibbsReactor>("G2");
         }
     }
 }

@@ -67,6 +67,8 @@ namespace P2Convert.Tests
             Assert.True(activity.IsDefault);
             Assert.Equal("NRTL1", packages.DefaultMehodeName);
             Assert.Equal("NRTL1", HYSYSFluidPackages.GetMethodName("nrtl1"));
+            // A method with no K-value gives no package, and the methods after it are still read.
+            Assert.Equal(new[] { "PR1", "NRTL1", "NOKV", "KV9" }, packages.AllPropertyNames);
         }
 
         [Fact]
@@ -91,6 +93,9 @@ namespace P2Convert.Tests
             // WT=KLB makes the default mole rate thousands of lbmole/hr.
             Assert.Equal(2000, streams["S3"].Rate.Value);
             Assert.Equal("lbmole/hr", streams["S3"].Rate.Unit);
+            // A unit the table lacks keeps the value as given, with no unit.
+            Assert.Equal(60, streams["S3"].Temp.Value);
+            Assert.Equal(string.Empty, streams["S3"].Temp.Unit);
             Assert.Contains(P2Globalization.GetString("ParseStream"), Common.DebugPrint.Messages);
 
             var crude = streams["CRUDE"];
