@@ -485,23 +485,23 @@ namespace P2Objects
                     produceDic.Add(pname, PRODUCT.GetProperty(pname).ToString());
                     if (pname == "V")
                     {
-                        (ConversionReactor as HYSYSConversionReactor).V = PRODUCT.GetProperty(pname).ToString();
+                        ConversionReactor.V = PRODUCT.GetProperty(pname).ToString();
                     }
                     else if (pname == "L")
                     {
-                        (ConversionReactor as HYSYSConversionReactor).L = PRODUCT.GetProperty(pname).ToString();
+                        ConversionReactor.L = PRODUCT.GetProperty(pname).ToString();
                     }
                     else if (pname == "M")
                     {
-                        (ConversionReactor as HYSYSConversionReactor).M = PRODUCT.GetProperty(pname).ToString();
+                        ConversionReactor.M = PRODUCT.GetProperty(pname).ToString();
                     }
                     else if (pname == "W")
                     {
-                        (ConversionReactor as HYSYSConversionReactor).W = PRODUCT.GetProperty(pname).ToString();
+                        ConversionReactor.W = PRODUCT.GetProperty(pname).ToString();
                     }
                     else if (pname == "S")
                     {
-                        (ConversionReactor as HYSYSConversionReactor).S = PRODUCT.GetProperty(pname).ToString();
+                        ConversionReactor.S = PRODUCT.GetProperty(pname).ToString();
                     }
                 }
 
@@ -529,7 +529,7 @@ namespace P2Objects
                     IsLSpecified = false;
                     string newstream = NameHelper.CreateName(true);
                     ConversionReactor.L = newstream;
-                    (ConversionReactor as HYSYSConversionReactor).OutletStreams.Add(newstream);
+                    ConversionReactor.OutletStreams.Add(newstream);
                     // With only V named, the real V stream is freed from the reactor and replaced
                     // by a generated one, so that a mixer can later join both reactor outlets into
                     // the user's V stream.
@@ -540,7 +540,7 @@ namespace P2Objects
                         ConversionReactor.OutletStreams.Remove(ConversionReactor.V);
                         string newstreamV = NameHelper.CreateName(true);
                         ConversionReactor.V = newstreamV;
-                        (ConversionReactor as HYSYSConversionReactor).OutletStreams.Add(newstreamV);
+                        ConversionReactor.OutletStreams.Add(newstreamV);
                     }
                 }
                 else
@@ -552,17 +552,17 @@ namespace P2Objects
                 {
                     string newstream = NameHelper.CreateName(true);
                     ConversionReactor.V = newstream;
-                    (ConversionReactor as HYSYSConversionReactor).OutletStreams.Add(newstream);
+                    ConversionReactor.OutletStreams.Add(newstream);
                     // The mirror case: with only L named, the user's L stream is moved off the
                     // reactor so a mixer can build it from both outlets.
                     if (this.IsLSpecified)
                     {
                         this.IsOnlyLProduct = true;
                         this.SingleProduct = ConversionReactor.L;
-                        (ConversionReactor as HYSYSConversionReactor).OutletStreams.Remove(ConversionReactor.L);
+                        ConversionReactor.OutletStreams.Remove(ConversionReactor.L);
                         string newstreamL = NameHelper.CreateName(true);
                         ConversionReactor.L = newstreamL;
-                        (ConversionReactor as HYSYSConversionReactor).OutletStreams.Add(newstreamL);
+                        ConversionReactor.OutletStreams.Add(newstreamL);
                     }
                 }
                 else
