@@ -694,7 +694,7 @@ namespace P2Objects
             // branch below sets it. BOIL with VOLUMN sets it to VOLUMN / VMax, e.g. 30 / 100 =
             // 0.3. L with a volume sets 1, and V with a volume sets 0. The BOIL ratio converts
             // both values to the same volume unit first.
-            double t_eights = 0.5;
+            double t_LiquidFraction = 0.5;
             // Every phase other than BOIL is treated as single phase.
             _HysysCSTReactor.IsSinglePhase = true;
             if (this.OPERATION.PHASE != null)
@@ -720,7 +720,7 @@ namespace P2Objects
                             DoubleValue t_VMax = P2DataMapResult.HYSYSUOMMap.GetConvertedValue(UnitClassEnum.Volume, UnitConverter.GetHysysValue(UnitClassEnum.Volume, OPERATION.VMax), t_Volumn.Unit);
                             if (t_VMax != null)
                             {
-                                t_eights = t_Volumn.Value / t_VMax.Value;
+                                t_LiquidFraction = t_Volumn.Value / t_VMax.Value;
                             }
                         }
                       
@@ -736,7 +736,7 @@ namespace P2Objects
                     {
 
                         _HysysCSTReactor.Volumn = UnitConverter.GetHysysValue(UnitClassEnum.Volume, OPERATION.VOLUMN);
-                        t_eights = 1;
+                        t_LiquidFraction = 1;
                     }
 
                 }
@@ -746,12 +746,12 @@ namespace P2Objects
                     {
 
                         _HysysCSTReactor.Volumn = UnitConverter.GetHysysValue(UnitClassEnum.Volume, OPERATION.VOLUMN);
-                        t_eights = 0;
+                        t_LiquidFraction = 0;
                     }
                 }
             }
        
-            _HysysCSTReactor.LiquidVolumnPercent1 = t_eights;
+            _HysysCSTReactor.LiquidVolumnPercent1 = t_LiquidFraction;
 
             //Create Heater Object
             if (OPERATION.ISOTHERMAL)
