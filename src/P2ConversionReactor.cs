@@ -608,11 +608,6 @@ namespace P2Objects
                     separator = new HYSYSSeparator();
                     separator.SeparatorType = HYSYSSeparatorType.ThreeOutlet;
                     separator.UID = NameHelper.CreateName(false);
-                    // V and L are added only when they are not already in the outlet list.
-                    if (!ConversionReactor.OutletStreams.Contains(ConversionReactor.V))
-                        ConversionReactor.OutletStreams.Add(ConversionReactor.V);
-                    if (!ConversionReactor.OutletStreams.Contains(ConversionReactor.L))
-                        ConversionReactor.OutletStreams.Add(ConversionReactor.L);
                     separator.HeavyLiquidtStream = ConversionReactor.W;
                     // W, and M when given, come from the separator and its mixer, not the reactor.
                     ConversionReactor.OutletStreams.Remove(ConversionReactor.W);

@@ -561,12 +561,6 @@ namespace P2Objects
                     separator.SeparatorType = HYSYSObjects.HYSYSSeparatorType.ThreePhase;
 
                     separator.UID = NameHelper.CreateName(false);
-                    // The current V and L names are added to the reactor outlets, when not already
-                    // there, before any renaming below.
-                    if (!HyEquilibriumReactor.OutletStreams.Contains(HyEquilibriumReactor.V))
-                        HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.V);
-                    if (!HyEquilibriumReactor.OutletStreams.Contains(HyEquilibriumReactor.L))
-                        HyEquilibriumReactor.OutletStreams.Add(HyEquilibriumReactor.L);
                     separator.HeavyLiquidtStream = HyEquilibriumReactor.W;
                     // W, and M when given, come from the separator and its mixer, not the reactor.
                     HyEquilibriumReactor.OutletStreams.Remove(HyEquilibriumReactor.W);
