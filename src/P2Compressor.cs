@@ -312,6 +312,9 @@ namespace P2Objects {
                 objColl = new List<HYSYSBaseObject>();
                 objColl.Add(compressor);
                 compressor.ConvertNotes.Add(this.P2Paragraphy);
+                if (!string.IsNullOrEmpty(METHOD)) {
+                    compressor.FluidPackage = METHOD;
+                }
 
                 if (this.FEED != null)
                 {
@@ -335,9 +338,6 @@ namespace P2Objects {
                     HYSYSMixer mixer = HYSYSObjectHelper.HandleMultipleFeedToMixer(compressor);
                     if (mixer != null) {
                         objColl.Add(mixer);
-                        // The mixer copies the compressor's fluid package at this point, which is
-                        // before METHOD is applied below, so a METHOD from this block does not
-                        // reach the mixer.
                         if (!string.IsNullOrEmpty(compressor.FluidPackage)) {
                             mixer.FluidPackage = compressor.FluidPackage;
                         }
@@ -366,12 +366,6 @@ namespace P2Objects {
 
                 if (this.COOLER != null) {
                     ConvertCoolerData(compressor, objColl);
-                }
-
-                // Applied after the mixer, flashes and cooler were built, so only the compressor
-                // itself gets this fluid package.
-                if (!string.IsNullOrEmpty(METHOD)) {
-                    compressor.FluidPackage = METHOD;
                 }
 
                 if (this.GlobalDefine.Count > 0) {

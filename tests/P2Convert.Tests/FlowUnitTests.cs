@@ -154,13 +154,19 @@ namespace P2Convert.Tests
         [Fact]
         public void CompressorTakesOutletPressureAndAdiabaticEfficiency()
         {
-            var compressor = new Converted("flow_compressor.inp").Unit<HYSYSCompressor>("C1");
+            var converted = new Converted("flow_compressor.inp");
+            var compressor = converted.Unit<HYSYSCompressor>("C1");
 
             Assert.Equal(new[] { "S1" }, compressor.InletStreams);
             Assert.Equal(new[] { "S2" }, compressor.OutletStreams);
             Assert.Equal("kPa", compressor.AttachedPressure.Unit);
             Assert.Equal(1500, compressor.AttachedPressure.Value);
             Assert.Equal(78, compressor.AdiabaticEfficiency);
+
+            // The block's METHOD reaches the mixer, the product flash and the cooler it adds.
+            var withMethod = converted.Objects.OfType<HYSYSUnitOperationBase>().Where(unit => unit.UID != "C1").ToList();
+            Assert.Equal(new[] { "HYSYSCompressor", "HYSYSMixer", "HYSYSSeparator", "HYSYSHeatExchanger" }, withMethod.Select(unit => unit.GetType().Name));
+            Assert.All(withMethod, unit => Assert.Equal("SET2", unit.FluidPackage));
         }
 
         [Fact]
