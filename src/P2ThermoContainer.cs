@@ -311,16 +311,16 @@ namespace P2Objects
                                 }
                             }
                         }
-                        else if (child.Name.ToUpper().StartsWith("CALC"))
+                    }
+                    else if (child.Name.ToUpper().StartsWith("CALC"))
+                    {
+                        var strArr = ParseUtilty.CutByComma(ParseUtilty.RemoveHead(child.Name, ' '));
+                        foreach (var item in strArr)
                         {
-                            var strArr = ParseUtilty.CutByComma(ParseUtilty.RemoveHead(child.Name, ' '));
-                            foreach (var item in strArr)
-                            {
-                                if (item.ToUpper().StartsWith("RVP"))
-                                    RVPBasis = item;
-                                else if (item.ToUpper().StartsWith("TVP"))
-                                    TVPBasis = ParseUtilty.GetDoubleValue(item);
-                            }
+                            if (item.ToUpper().StartsWith("RVP"))
+                                RVPBasis = item;
+                            else if (item.ToUpper().StartsWith("TVP"))
+                                TVPBasis = ParseUtilty.GetDoubleValue(item);
                         }
                     }
                 }

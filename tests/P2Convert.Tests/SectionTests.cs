@@ -24,6 +24,10 @@ namespace P2Convert.Tests
             Assert.Equal(50, stream.Temp.Value);
             Assert.Equal("kPa", stream.Pressure.Unit);
             Assert.Equal(200, stream.Pressure.Value);
+
+            var parsed = (P2Title)P2BaseObject.g_Map[Categories.Title];
+            Assert.Equal("RVPBASIS=APIN", parsed.RVPBasis);
+            Assert.Equal(37.8, parsed.TVPBasis.Value);
         }
 
         [Fact]
