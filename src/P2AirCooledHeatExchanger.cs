@@ -1247,7 +1247,7 @@ namespace P2Objects
                 }
                 if (REALPARA.HOCISpec != null)
                 {
-                    aircooler.HICOSpec = UnitConverter.GetHysysValue(UnitClassEnum.TEMPERATURE, REALPARA.HOCISpec);
+                    aircooler.HOCISpec = UnitConverter.GetHysysValue(UnitClassEnum.TEMPERATURE, REALPARA.HOCISpec);
                 }
                 if (REALPARA.HIHOSpec != null)
                 {

@@ -225,6 +225,7 @@ namespace HYSYSObjects
 
         #region Specifications
         public DoubleValue TTempSpec { get; set; }
+        public DoubleValue HOCISpec { get; set; }
         public DoubleValue HICOSpec { get; set; }
         public DoubleValue HIHOSpec { get; set; }
         public DoubleValue TLFracSpec { get; set; }

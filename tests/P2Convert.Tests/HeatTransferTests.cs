@@ -151,6 +151,8 @@ namespace P2Convert.Tests
             Assert.Equal(4, named.FanNumber);
             Assert.Equal("C", named.TTempSpec.Unit);
             Assert.Equal(45, named.TTempSpec.Value);
+            Assert.Equal(25, named.HOCISpec.Value);
+            Assert.Null(named.HICOSpec);
         }
 
         [Fact]
