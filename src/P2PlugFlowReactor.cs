@@ -746,14 +746,14 @@ namespace P2Objects
             {
                 _HysysPlugFlowReactor.ParticleSphericity = new DoubleValue(string.Empty, CATALYST.SPHE);
             }
-            else if (CATALYST.PSHAPE.StartsWith(CUnitOperation.SPHERICAL))
+            else if (CATALYST.PSHAPE != null && CATALYST.PSHAPE.StartsWith(CUnitOperation.SPHERICAL))
             {
                 _HysysPlugFlowReactor.ParticleSphericity = new DoubleValue(string.Empty, 1);
             }
 
             // Only cylinders with a PLENGTH get a derived sphericity and diameter. Every other
             // shape, including spheres, also gets the PSHAPE note.
-            if (CATALYST.PLENGTH != null && CATALYST.PSHAPE.StartsWith("CYLI"))
+            if (CATALYST.PLENGTH != null && CATALYST.PSHAPE != null && CATALYST.PSHAPE.StartsWith("CYLI"))
             {
                 DoubleValue lengW = UnitConverter.GetP2Value(UnitClassEnum.DIAMETER, CATALYST.PLENGTH.Value, CATALYST.PLENGTH.Unit, "");
                 DoubleValue diaW = UnitConverter.GetP2Value(UnitClassEnum.DIAMETER, CATALYST.PDIAM.Value, CATALYST.PDIAM.Unit, "");

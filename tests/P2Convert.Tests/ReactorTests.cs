@@ -181,6 +181,11 @@ namespace P2Convert.Tests
             AssertValue(60000, "kJ/kgmole", reaction.ActivationEnergy);
             Assert.Equal(new Dictionary<string, double> { { "Ethylene", 1 }, { "Hydrogen", 1 } }, reaction.FwdOrder);
             Assert.Contains("Keyword PROFILE was not converted.", reactor.ConvertNotes);
+
+            // A catalyst with a particle length but no shape keeps its reactor.
+            var catalyst = converted.Unit<HYSYSPlugFlowReactor>("PF2");
+            AssertValue(3, "mm", catalyst.ParticleDiameter);
+            Assert.Contains("Keyword CATALYST PSHAPE was not converted.", catalyst.ConvertNotes);
         }
 
         [Fact]
