@@ -834,7 +834,8 @@ namespace P2Objects
                 derpesssure.ConvertNotes.Add(this.P2Paragraphy);
 
                 // Only the first feed is carried over, and this throws when FEED was never read.
-                // The outer catch then swallows the exception and an empty array is returned.
+                // The outer catch then logs the unit as not converted and an empty array is
+                // returned.
                 derpesssure.Feed = this.FEED[0];//multiple cause error
                 if (IsMultipleFeed)
                 {
@@ -909,87 +910,88 @@ namespace P2Objects
                 #region OPERATION
 
                 HYSYSStream mStream = null;
-                // OPERATION is dereferenced without a null check. An input with no OPERATION line
-                // throws here and the method returns an empty array.
-                if (this.OPERATION.PFINAL != null)
+                if (this.OPERATION != null)
                 {
-                    DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE, this.OPERATION.PFINAL);
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION PFINAL ={0}{1} {2}", dd.Value, dd.Unit, P2Globalization.GetString("WasNotConverted")));
+                    if (this.OPERATION.PFINAL != null)
+                    {
+                        DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE, this.OPERATION.PFINAL);
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION PFINAL ={0}{1} {2}", dd.Value, dd.Unit, P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    if (this.OPERATION.DTIME != null)
+                    {
+                        DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.DTIME);
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION DTIME ={0}{1} {2}", dd.Value, dd.Unit, P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    if (this.OPERATION.STEPTIME != null)
+                    {
+                        DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.STEPTIME);
+                        derpesssure.OperationConditions.TimeStepSize = dd;
+                    }
+
+                    if (this.OPERATION.FINALTIME != null)
+                    {
+                        DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.FINALTIME);
+                        derpesssure.OperationConditions.DepressuringTime = dd;
+                    }
+
+                    if (this.OPERATION.ISENTROPIC != null)
+                    {
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION ISENTROPIC  {0}", P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    // RELIEFTIME starts as a zero value rather than null, so this note is always
+                    // written and shows 0 when the input never set it.
+                    if (this.OPERATION.RELIEFTIME != null)
+                    {
+                        DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.RELIEFTIME);
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION RELIEFTIME ={0}{1} {2}", dd.Value, dd.Unit, P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    // With a relief pressure set, a reference stream is built at that pressure from
+                    // the first feed. The unit is then fed from this stream instead of the feed, and
+                    // the stream is emitted only when the unit itself is kept.
+                    if (this.OPERATION.PRELIEF != null)
+                    {
+                        DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE, this.OPERATION.PRELIEF);
+                        mStream = new HYSYSStream();
+                        mStream.Pressure = dd;
+                        mStream.RefStream = this.FEED[0];
+                        mStream.Stream = NameHelper.CreateName(true, "_Ref_" + this.FEED[0]);
+                        derpesssure.Feed = mStream.Stream;
+                    }
+
+                    // VTOL defaults to 1e-5 and MAXSTEPS to 100, so these notes are written unless the
+                    // input sets them to zero.
+                    if (this.OPERATION.VTOL != 0)
+                    {
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION VTOL ={0} {1}", this.OPERATION.VTOL, P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    // XOPTION and CSIZE are always noted, even when the input never gave them, because
+                    // they carry defaults.
+                    derpesssure.ConvertNotes.Add(string.Format("OPERATION XOPTION ={0} {1}", this.OPERATION.XOPTION, P2Globalization.GetString("WasNotConverted")));
+
+                    if (this.OPERATION.MAXSTEPS != 0)
+                    {
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION MAXSTEPS ={0} {1}", this.OPERATION.MAXSTEPS, P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    // CSTEP and POPT default to non-empty strings, so these notes appear only when the
+                    // input sets them to an empty value.
+                    if (string.IsNullOrEmpty(this.OPERATION.CSTEP))
+                    {
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION CSTEP ={0} {1}", this.OPERATION.CSTEP, P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    if (string.IsNullOrEmpty(this.OPERATION.POPT))
+                    {
+                        derpesssure.ConvertNotes.Add(string.Format("OPERATION POPT ={0} {1}", this.OPERATION.POPT, P2Globalization.GetString("WasNotConverted")));
+                    }
+
+                    derpesssure.ConvertNotes.Add(string.Format("OPERATION CSIZE ={0} {1}", this.OPERATION.CSIZE, P2Globalization.GetString("WasNotConverted")));
                 }
-
-                if (this.OPERATION.DTIME != null)
-                {
-                    DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.DTIME);
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION DTIME ={0}{1} {2}", dd.Value, dd.Unit, P2Globalization.GetString("WasNotConverted")));
-                }
-
-                if (this.OPERATION.STEPTIME != null)
-                {
-                    DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.STEPTIME);
-                    derpesssure.OperationConditions.TimeStepSize = dd;
-                }
-
-                if (this.OPERATION.FINALTIME != null)
-                {
-                    DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.FINALTIME);
-                    derpesssure.OperationConditions.DepressuringTime = dd;
-                }
-
-                if (this.OPERATION.ISENTROPIC != null)
-                {
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION ISENTROPIC  {0}", P2Globalization.GetString("WasNotConverted")));
-                }
-
-                // RELIEFTIME starts as a zero value rather than null, so this note is always
-                // written and shows 0 when the input never set it.
-                if (this.OPERATION.RELIEFTIME != null)
-                {
-                    DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.TIME, this.OPERATION.RELIEFTIME);
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION RELIEFTIME ={0}{1} {2}", dd.Value, dd.Unit, P2Globalization.GetString("WasNotConverted")));
-                }
-
-                // With a relief pressure set, a reference stream is built at that pressure from
-                // the first feed. The unit is then fed from this stream instead of the feed, and
-                // the stream is emitted only when the unit itself is kept.
-                if (this.OPERATION.PRELIEF != null)
-                {
-                    DoubleValue dd = UnitConverter.GetHysysValue(UnitClassEnum.PRESSURE, this.OPERATION.PRELIEF);
-                    mStream = new HYSYSStream();
-                    mStream.Pressure = dd;
-                    mStream.RefStream = this.FEED[0];
-                    mStream.Stream = NameHelper.CreateName(true, "_Ref_" + this.FEED[0]);
-                    derpesssure.Feed = mStream.Stream;
-                }
-
-                // VTOL defaults to 1e-5 and MAXSTEPS to 100, so these notes are written unless the
-                // input sets them to zero.
-                if (this.OPERATION.VTOL != 0)
-                {
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION VTOL ={0} {1}", this.OPERATION.VTOL, P2Globalization.GetString("WasNotConverted")));
-                }
-
-                // XOPTION and CSIZE are always noted, even when the input never gave them, because
-                // they carry defaults.
-                derpesssure.ConvertNotes.Add(string.Format("OPERATION XOPTION ={0} {1}", this.OPERATION.XOPTION, P2Globalization.GetString("WasNotConverted")));
-
-                if (this.OPERATION.MAXSTEPS != 0)
-                {
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION MAXSTEPS ={0} {1}", this.OPERATION.MAXSTEPS, P2Globalization.GetString("WasNotConverted")));
-                }
-
-                // CSTEP and POPT default to non-empty strings, so these notes appear only when the
-                // input sets them to an empty value.
-                if (string.IsNullOrEmpty(this.OPERATION.CSTEP))
-                {
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION CSTEP ={0} {1}", this.OPERATION.CSTEP, P2Globalization.GetString("WasNotConverted")));
-                }
-
-                if (string.IsNullOrEmpty(this.OPERATION.POPT))
-                {
-                    derpesssure.ConvertNotes.Add(string.Format("OPERATION POPT ={0} {1}", this.OPERATION.POPT, P2Globalization.GetString("WasNotConverted")));
-                }
-
-                derpesssure.ConvertNotes.Add(string.Format("OPERATION CSIZE ={0} {1}", this.OPERATION.CSIZE, P2Globalization.GetString("WasNotConverted")));
                 #endregion
 
                 #region RELIEFVALVE
@@ -1188,6 +1190,7 @@ namespace P2Objects
             }
             catch
             {
+                DebugPrint.OutputDebugString(DebugLevel.P2, WarningLevel.Red, string.Format(P2Globalization.GetString("ConvertUO"), "DEPRESSURE", this.UID));
             }
 
             return hList.ToArray();

@@ -100,6 +100,11 @@ namespace P2Convert.Tests
             Assert.Equal(0.001, unit.OperationConditions.TimeStepSize.Value);
             Assert.Equal(0.25, unit.OperationConditions.DepressuringTime.Value);
             Assert.Equal("hours", unit.OperationConditions.DepressuringTime.Unit);
+
+            // Without OPERATION the unit is still kept; without FEED it is lost with a message.
+            Assert.Equal("S1", converted.Unit<HYSYSDerpessureUtility>("D4_NOOPERATION").Feed);
+            Assert.DoesNotContain(converted.Objects, o => o.UID == "D5_NOFEED");
+            Assert.Contains("Unit operation DEPRESSURE D5 could not be converted completely.", DebugPrint.Messages);
         }
 
         [Fact]
