@@ -250,8 +250,8 @@ namespace P2Objects
 
         /// <summary>
         /// Rows with both cells blank are ignored. A row with only one cell filled makes the result
-        /// false. Text that fails TryParse counts as 0. Add needs unique percents;
-        /// TextBox_LostFocus reverts a typed duplicate.
+        /// false. Text that fails TryParse counts as 0. TextBox_LostFocus reverts a typed duplicate;
+        /// two percents that differ as text but parse to the same number make the result false.
         /// </summary>
         private bool DataIsOk()
         {
@@ -265,7 +265,10 @@ namespace P2Objects
                 {
                     double.TryParse(item.Percent, out key);
                     double.TryParse(item.PropertyValue, out val);
-                    tmpDic.Add(key, val);
+                    if (tmpDic.ContainsKey(key))
+                        dataIsInput = false;
+                    else
+                        tmpDic.Add(key, val);
                 }
                 else if (!string.IsNullOrEmpty(item.Percent) && string.IsNullOrEmpty(item.PropertyValue))
                 {
